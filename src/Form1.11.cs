@@ -41,8 +41,6 @@ namespace deneme
         private Label label54;
         private System.Windows.Forms.Timer timer5;
         private System.Windows.Forms.TextBox textBox28;
-        private string AutorizedValue;
-        private string CommandDevice;
 
         private void label34_Click(object sender, EventArgs e)
         {

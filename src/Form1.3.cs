@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using System.Data.SqlServerCe;
 using System.Data.Sql;
 using Microsoft.Win32;
 using System.Management;

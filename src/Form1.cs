@@ -53,6 +53,36 @@ namespace deneme
         string DownLoadTxt = "";
         bool UpdateDownloadExe = false;
         private System.ComponentModel.IContainer components = null;
+        string ConnectionStr = "";
+        string AnaFormVeritabaniAdi = "";
+        int ConnectionTimeout = 1000;
+        int SaveInterval = 3000;
+        int WhichRow = 0;
+        int ListenerCnt = 0;
+        int WhicTh02 = 0;
+        int MailConfirmWith = 0;
+        string DeviceData = "";
+        string IpNo = "";
+        string SendMailAddress = "";
+        string SendMailSunject = "";
+        string SendMailContent = "";
+        bool StartConnect = false;
+        bool Mainpage = false;
+        bool ReportPage = false;
+        bool FormIsClosed = false;
+        Point mouse_poz;
+        TcpListener[] listener = new TcpListener[0];
+        TcpClient[] client = new TcpClient[0];
+        Bitmap flag;
+        Color TempBackColor = Color.White;
+        Color TempForeColor = Color.Black;
+        Color HumBackColor = Color.White;
+        Color HumForeColor = Color.Black;
+        Color TempAlarmBackColor = Color.OrangeRed;
+        Color TempAlarmForeColor = Color.White;
+        Color HumAlarmBackColor = Color.OrangeRed;
+        Color HumAlarmForeColor = Color.White;
+        delegate void StringSubPointer(string msg);
 
         public Form1()
         {
