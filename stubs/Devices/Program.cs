@@ -70,6 +70,7 @@ abstract class Device
     public readonly object Gate = new object();
     public int Port;
     public double ClockOffset;                     // seconds; the device clock is the PC clock plus this
+    protected bool Started;                         // false while the command line is read: no records yet
     public DateTime Clock { get { return DateTime.Now.AddSeconds(ClockOffset); } }
 
     /// <summary>Sets one option; false if the key is unknown, FormatException if the value is bad. Called under Gate.</summary>
@@ -88,7 +89,7 @@ abstract class Device
     protected abstract byte[] Reply(byte[] req);    // called under Gate
     protected abstract bool Complete(byte[] b, int n);
 
-    public virtual void Start() { new Thread(Serve) { IsBackground = true }.Start(); }
+    public virtual void Start() { Started = true; new Thread(Serve) { IsBackground = true }.Start(); }
 
     /// <summary>Listens on 127.0.0.1:Port; each connection: read the request, write one reply, close.
     /// A client that sends nothing for 500 ms (or half-closes) gets the plain-poll reply.

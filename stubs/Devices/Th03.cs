@@ -95,7 +95,7 @@ class Th03 : Device
     /// <summary>A reading changed: keep a memory record, as the device does on every change.</summary>
     void Changed()
     {
-        Record(Clock);
+        if (Started) Record(Clock);
         lastAlarms = Alarms();
     }
 
@@ -112,7 +112,7 @@ class Th03 : Device
         parts.Add(when.ToString("dd.MM.yyyy HH:mm:ss", U.Inv));
         recs.Add(string.Join("*", parts));
         recCount++;
-        if (recs.Count > 20) recs.RemoveAt(0);
+        if (recs.Count > 8) recs.RemoveAt(0);    // keeps the reply near 1 KB
     }
 
     /// <summary>Channel field sHHtthh: sign '+', '-' or '?' (no sensor), whole degrees, tenths, humidity, in hex.</summary>

@@ -16,7 +16,7 @@ class Wa7 : Device
 {
     const char S = 'þ';
     static readonly string[] Days = { "Pz", "Pt", "Sa", "Ça", "Pe", "Cu", "Ct" };
-    // Stored fields, by frame index. 27, 30, 35, 37, 46, 47-50, 57, 75 are computed in Status().
+    // Stored fields, by frame index; 21, 23, 24, 26, 27, 30, 35, 37, 46-50, 57, 75 are computed in Frame().
     readonly string[] F = new string[77];
     readonly string[] pw = { "1234", "1234", "1234", "1234" };
     double? temp = 23.5;
@@ -43,18 +43,18 @@ class Wa7 : Device
         // A few records from the start-up readings, as the device's own periodic memory.
         for (int m = 45; m > 0; m -= 15)
         {
-            Rec(Clock.AddMinutes(-m), "Periyodik Kayıt " + TempText() + " ℃ Cihaz");
+            if (temp.HasValue) Rec(Clock.AddMinutes(-m), "Periyodik Kayıt " + TempText() + " ℃ Cihaz");
             Rec(Clock.AddMinutes(-m), "Periyodik Kayıt " + U.F0(hum) + " % Rh Cihaz");
         }
-        Update();
         base.Start();
+        lock (Gate) Update();
     }
 
     public override bool Set(string key, string val)
     {
         switch (key)
         {
-            case "temp": temp = val == "none" ? (double?)null : U.Num(val); U.Log("SET temp " + TempText()); break;
+            case "temp": temp = val == "none" ? (double?)null : U.Num(val); U.Log("SET temp " + (temp.HasValue ? TempText() : "none")); break;
             case "hum": hum = U.Num(val); U.Log("SET hum " + U.F0(hum)); break;
             case "temp-limits": SetLimits(28, U.Range(val, -40, 125), U.F1, "temp-limits"); break;
             case "hum-limits": SetLimits(31, U.Range(val, 0, 100), U.F0, "hum-limits"); break;
@@ -85,7 +85,7 @@ class Wa7 : Device
     void Rec(DateTime when, string text)
     {
         recs.Add(new KeyValuePair<DateTime, string>(when, text));
-        if (recs.Count > 50) recs.RemoveAt(0);
+        if (recs.Count > 20) recs.RemoveAt(0);
     }
 
     /// <summary>Alarm state from readings and limits; a change is written to the device records.</summary>
@@ -94,6 +94,7 @@ class Wa7 : Device
         double[] tl = Lim(28), hl = Lim(31);
         bool ta = temp.HasValue && U.Arrow(temp.Value, tl) != "";
         bool ha = U.Arrow(hum, hl) != "";
+        if (!Started) ta = ha = false;               // start-up alarms are recorded once Start() runs
         if (ta != tAlarm) Rec(Clock, (ta ? "Isı Alarmı " : "Isı Normal ") + TempText() + " ℃ Cihaz");
         if (ha != hAlarm) Rec(Clock, (ha ? "Nem Alarmı " : "Nem Normal ") + U.F0(hum) + " % Rh Cihaz");
         tAlarm = ta;
