@@ -133,25 +133,25 @@ namespace deneme
                         dataGridView1.Rows[i].Cells[8].Value = true;
                     }
                     // The 15, 30 and 45 minute options fire only at exactly that minute past the
-                    // hour, so each fires once per hour. For example, "30 Dakika" fires at 10:30
+                    // hour, so each fires once per hour. For example, "30 Dakikada Bir" fires at 10:30
                     // and 11:30, not every 30 minutes.
                     if (Minutes == 15)
                     {
-                        if (MemoryRead == "15 Dakika")                    //15 Dakikalık
+                        if (MemoryRead == "15 Dakikada Bir")                    //15 Dakikalık
                         {
                             dataGridView1.Rows[i].Cells[8].Value = true;
                         }
                     }
                     if (Minutes == 30)
                     {
-                        if (MemoryRead == "30 Dakika")                    //30 Dakikalık
+                        if (MemoryRead == "30 Dakikada Bir")                    //30 Dakikalık
                         {
                             dataGridView1.Rows[i].Cells[8].Value = true;
                         }
                     }
                     if (Minutes == 45)
                     {
-                        if (MemoryRead == "45 Dakika")                    //45 Dakikalık
+                        if (MemoryRead == "45 Dakikada Bir")                    //45 Dakikalık
                         {
                             dataGridView1.Rows[i].Cells[8].Value = true;
                         }
@@ -358,17 +358,16 @@ namespace deneme
                             // gives at most one set of rows.
                             bool MemoryRead = Convert.ToBoolean(dataGridView1.Rows[WhichRow].Cells[8].Value);   //Memory Read
 
-                            if (mystr.Length == 1)      //Standart                           
+                            if (mystr.Length == 1 && DeviceData.Substring(0, 1) != "X")      //Standart                           
                             {                               
                                 WriteDataResultTH03ETH(Convert.ToString(dataGridView1.Rows[WhichRow].Cells[0].Value), Convert.ToString(dataGridView1.Rows[WhichRow].Cells[1].Value), DeviceData, WhichRow);
                                 
-                                if (MemoryRead)         //İstenilen Veri Sıraya Göre Veritabanına Kaydedildi İse True                                    
+                                if (MemoryRead && DeviceData.Substring(0, 1) != "M")         //İstenilen Veri Sıraya Göre Veritabanına Kaydedildi İse True                                    
                                 {                                           //Varsayılan False
                                     dataGridView1.Rows[WhichRow].Cells[8].Value = false;
 
-                                    // Only the first line of the reply is used, split on '\r'. It
-                                    // must have at least 38 fields, because channel names are read
-                                    // from indices 35–37.
+                                    // Only the first line of the reply is used, split on '\r'. A
+                                    // command answer ("M") carries no readings and keeps the flag.
                                     mystr = DeviceData.Split('\n');                                    
                                     mystr = mystr[0].Split('\r');
                                     
@@ -380,50 +379,38 @@ namespace deneme
                                     string MemHum = "";
                                     string Channel = "";
                                     DateTime now = DateTime.Now;
-                                    // Each of the three channels uses fields five apart:
-                                    // temperature at 1/6/11, humidity at 2/7/12, memory values at
-                                    // 4/9/14 and 5/10/15.
+                                    // Each of the three channels is one field sHHtthh (4-6: sign, whole
+                                    // degrees and tenths in hex, humidity in hex) with four limit fields
+                                    // (8-11, 12-15, 16-19: low and high temperature, low and high
+                                    // humidity). The channel name is the device's zone name.
+                                    SqlConnection conZone = new SqlConnection(ConnectionStr);
+                                    SqlCommand comZone = new SqlCommand("Select * From TempHumDevice where (DeviceName=@DeviceName and DeviceIp=@DeviceIp)", conZone);
+                                    comZone.Parameters.Add("@DeviceName", SqlDbType.NVarChar).Value = DeviceName;
+                                    comZone.Parameters.Add("@DeviceIp", SqlDbType.NVarChar).Value = DeviceIP;
+                                    SqlDataAdapter sdaZone = new SqlDataAdapter();
+                                    sdaZone.SelectCommand = comZone;
+                                    DataTable ZoneTable = new DataTable();
+                                    sdaZone.Fill(ZoneTable);
                                     for (int ch = 0; ch < 3; ch++)   //3 Kanal Var                                                                            
                                     {
-                                        if (ch == 0)
+                                        string Sensor = mystr[4 + ch];
+                                        TempSensor = (Sensor.Substring(0, 1) == "-" ? "-" : "") + Convert.ToInt32(Sensor.Substring(1, 2), 16) + "," + Convert.ToInt32(Sensor.Substring(3, 2), 16) + " ºC";
+                                        HumSensor = Convert.ToInt32(Sensor.Substring(5, 2), 16) + " %Rh";
+                                        if (Sensor.Substring(0, 1) == "?")
                                         {
-                                            TempSensor = mystr[1];
-                                            // The device sends HTML entities for the degree sign
-                                            // and 'ö'; they are turned into the characters so
-                                            // stored text reads normally.
-                                            TempSensor = TempSensor.Replace("&#186;", " º").Trim();
-                                            TempSensor = TempSensor.Replace("&#246;", "ö").Trim();
-
-                                            MemTemp = mystr[4];
-                                            MemTemp = MemTemp.Replace("&#186;", " º").Trim();
-                                            HumSensor = mystr[2];
-                                            MemHum = mystr[5];
-                                            Channel = mystr[35];
+                                            TempSensor = "Sensör Yok !";
                                         }
-                                        if (ch == 1)
+                                        MemTemp = "";
+                                        if (mystr[8 + 4 * ch].Trim() != "")
                                         {
-                                            TempSensor = mystr[6];
-                                            TempSensor = TempSensor.Replace("&#186;", " º").Trim();
-                                            TempSensor = TempSensor.Replace("&#246;", "ö").Trim();
-
-                                            MemTemp = mystr[9];
-                                            MemTemp = MemTemp.Replace("&#186;", " º").Trim();
-                                            HumSensor = mystr[7];
-                                            MemHum = mystr[10];
-                                            Channel = mystr[36];
+                                            MemTemp = Convert.ToDouble(mystr[8 + 4 * ch].Substring(0, 3)) + "," + mystr[8 + 4 * ch].Substring(3, 1) + " / " + Convert.ToDouble(mystr[9 + 4 * ch].Substring(0, 3)) + "," + mystr[9 + 4 * ch].Substring(3, 1) + " ºC";
                                         }
-                                        if (ch == 2)
+                                        MemHum = "";
+                                        if (mystr[10 + 4 * ch].Trim() != "FF")
                                         {
-                                            TempSensor = mystr[11];
-                                            TempSensor = TempSensor.Replace("&#186;", " º").Trim();
-                                            TempSensor = TempSensor.Replace("&#246;", "ö").Trim();
-
-                                            MemTemp = mystr[14];
-                                            MemTemp = MemTemp.Replace("&#186;", " º").Trim();
-                                            HumSensor = mystr[12];
-                                            MemHum = mystr[15];
-                                            Channel = mystr[37];
+                                            MemHum = mystr[10 + 4 * ch] + " / " + mystr[11 + 4 * ch] + " %Rh";
                                         }
+                                        Channel = ZoneTable.Rows[0]["TempHumZoneName" + (ch + 1).ToString()].ToString();
 
                                         // A channel reporting "Sensör Yok !" has no sensor and
                                         // gets no row. A device with all three channels empty

@@ -751,6 +751,7 @@ namespace deneme
                     else
                     {
                         networkStream.Write(send_Date, 0, send_Date.Length);
+                        DeviceDate = "";
                     }
                     int_albinoleffin = networkStream.Read(received_Data, 0, received_Data.Length);
                 }

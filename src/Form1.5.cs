@@ -426,7 +426,7 @@ namespace deneme
                 string sad1 = res[4].Substring(0, 1);
                 double numtemp1a = Convert.ToInt32(res[4].Substring(1, 2), 16);
                 double numtemp2a = Convert.ToInt32(res[4].Substring(3, 2), 16);
-                string tempStr1 = Convert.ToString(numtemp1a) + "," + Convert.ToString(numtemp2a);
+                string tempStr1 = (sad1 == "-" ? "-" : "") + Convert.ToString(numtemp1a) + "," + Convert.ToString(numtemp2a);
                 double tempVal1 = Convert.ToDouble(tempStr1);
 
                 int numhum1 = Convert.ToInt32(res[4].Substring(5, 2), 16);
@@ -614,7 +614,7 @@ namespace deneme
                 string sad2 = res[5].Substring(0, 1);
                 double numtemp1b = Convert.ToInt32(res[5].Substring(1, 2), 16);
                 double numtemp2b = Convert.ToInt32(res[5].Substring(3, 2), 16);
-                string tempStr2 = Convert.ToString(numtemp1b) + "," + Convert.ToString(numtemp2b);
+                string tempStr2 = (sad2 == "-" ? "-" : "") + Convert.ToString(numtemp1b) + "," + Convert.ToString(numtemp2b);
                 double tempVal2 = Convert.ToDouble(tempStr2);
 
                 int numhum2 = Convert.ToInt32(res[5].Substring(5, 2), 16);
@@ -776,7 +776,7 @@ namespace deneme
                 string sad3 = res[6].Substring(0, 1);
                 double numtemp1c = Convert.ToInt32(res[6].Substring(1, 2), 16);
                 double numtemp2c = Convert.ToInt32(res[6].Substring(3, 2), 16);
-                string tempStr3 = Convert.ToString(numtemp1c) + "," + Convert.ToString(numtemp2c);
+                string tempStr3 = (sad3 == "-" ? "-" : "") + Convert.ToString(numtemp1c) + "," + Convert.ToString(numtemp2c);
                 double tempVal3 = Convert.ToDouble(tempStr3);
 
                 int numhum3 = Convert.ToInt32(res[6].Substring(5, 2), 16);
@@ -1001,10 +1001,10 @@ namespace deneme
                 }
 
 
-                // The detail panel is refreshed only for the device whose reply matches the grid
-                // IP. It is also skipped while checkBox1 is checked, so fields being edited are
-                // not overwritten.
-                if (IPnumber.Trim() == ipCam)
+                // The detail panel is refreshed only for the device selected in the grid. It is
+                // also skipped while checkBox1 is checked, so fields being edited are not
+                // overwritten.
+                if (Convert.ToString(dataGridView1.CurrentRow.Cells[1].Value).Trim() == ipCam)
                 {
                     if (!checkBox1.Checked)
                     {
@@ -1251,10 +1251,6 @@ namespace deneme
                         {
                             label78.Text = "Sensör Yok !";
                         }
-                        else if (sad1 == "-")
-                        {
-                            label78.Text = "-" + label78.Text;
-                        }
 
                         // Any text longer than 4 characters gets the smaller font so it fits. The
                         // placeholder texts get an orange or red background. A short reading keeps
@@ -1354,10 +1350,6 @@ namespace deneme
                         {
                             label58.Text = "Sensör Yok !";
                         }
-                        else if (sad2 == "-")
-                        {
-                            label58.Text = "-" + label58.Text;
-                        }
 
                         if (label58.Text.Length > 4)
                         {
@@ -1452,10 +1444,6 @@ namespace deneme
                         else if (sad3 == "?")
                         {
                             label59.Text = "Sensör Yok !";
-                        }
-                        else if (sad3 == "-")
-                        {
-                            label59.Text = "-" + label59.Text;
                         }
 
                         if (label59.Text.Length > 4)
