@@ -54,7 +54,9 @@ namespace deneme.Tests
                     if (f is Form1) continue;
                     // Mono's message box closes through its own buttons, named after the result.
                     var button = f.Controls.OfType<Button>().FirstOrDefault(b => b.Text == answer.ToString());
-                    Dialogs.Add(f.Text + ": " + string.Join(" ", f.Controls.OfType<Control>().Select(c => c.Text)));
+                    // Mono's message box paints its text itself; it is kept in the field msgbox_text.
+                    var text = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(f);
+                    Dialogs.Add(f.Text + ": " + text + " " + string.Join(" ", f.Controls.OfType<Control>().Select(c => c.Text)));
                     if (button != null) button.PerformClick(); else f.DialogResult = answer;
                 }
             };
