@@ -1004,7 +1004,7 @@ namespace deneme
                 // The detail panel is refreshed only for the device selected in the grid. It is
                 // also skipped while checkBox1 is checked, so fields being edited are not
                 // overwritten.
-                if (Convert.ToString(dataGridView1.CurrentRow.Cells[1].Value).Trim() == ipCam)
+                if (TableRow == dataGridView1.CurrentRow.Index)
                 {
                     if (!checkBox1.Checked)
                     {
