@@ -418,11 +418,11 @@ namespace deneme
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;
             }
-            bool r = IsValidEmail(textBox25.Text);
+            bool r = IsValidEmail(textBox22.Text);
             if (!r)
             {
                 MessageBox.Show("Geçersiz E-Posta Adresi !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                textBox25.Select();
+                textBox22.Select();
                 return;
             }
             if (MessageBox.Show("E-Posta Adresi Kayıt Edilecek ?", "Isı Nem Takip Sistemi", MessageBoxButtons.OKCancel) == DialogResult.OK)

@@ -554,10 +554,11 @@ namespace deneme
                                         {                                            
                                             IpPortChanged = false;                                                                             
                                             string UpdateData = "";
-                                            UpdateData = "Update TempHumDevice set DeviceIp=@DeviceIp where DeviceIp=@DeviceIpOld";
+                                            UpdateData = "Update TempHumDevice set DeviceIp=@DeviceIp, DevicePort=@DevicePort where DeviceIp=@DeviceIpOld";
                                             SqlConnection con = new SqlConnection(ConnectionStr);
                                             SqlCommand KomutNesnesi = new SqlCommand(UpdateData, con);
                                             KomutNesnesi.Parameters.Add("@DeviceIp", SqlDbType.NVarChar).Value = textBox18.Text;
+                                            KomutNesnesi.Parameters.Add("@DevicePort", SqlDbType.NVarChar).Value = textBox17.Text;
                                             // The old IP comes from CurrentRow, not WhichRow. This
                                             // relies on the selected row being the one the command
                                             // was sent to, which the CommandDevice branch above
@@ -571,6 +572,7 @@ namespace deneme
                                             SqlConnection.ClearAllPools();
 
                                             dataGridView1.CurrentRow.Cells[1].Value = textBox18.Text;
+                                            dataGridView1.CurrentRow.Cells[9].Value = textBox17.Text;
                                         }
 
                                     }                                    

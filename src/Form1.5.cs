@@ -289,9 +289,11 @@ namespace deneme
             if (res[0] == "M")
             {
 
-                // The pending port change is saved only once the device has answered. The flag is
-                // cleared first so the change is applied only once. Both updates locate the row by
-                // the old IP still held in the grid cell.
+                // The pending port change is saved only once the device has confirmed it; a
+                // rejection drops both pending changes. The flag is cleared first so the change is
+                // applied only once. Both updates locate the row by the old IP still held in the
+                // grid cell.
+                if (res[1] != "İşlem Onaylandı &#10003;") { TH03portChanged = false; TH03ipChanged = false; }
                 if (TH03portChanged == true)
                 {
                     TH03portChanged = false;
