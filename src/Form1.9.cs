@@ -238,9 +238,9 @@ namespace deneme
                             }
                             else
                             {
-                                // Reads every recipient row, both mail and SMS, to enforce the
-                                // limit before inserting.
-                                string command = "Select * From MailSmsRecipients";
+                                // Reads the mail recipient rows to enforce the limit before
+                                // inserting.
+                                string command = "Select * From MailSmsRecipients where MailSms='False'";
                                 SqlConnection connect = new SqlConnection(ConnectionStr);
                                 SqlCommand sqlcommand = new SqlCommand(command, connect);
                                 SqlDataAdapter da = new SqlDataAdapter();
