@@ -369,6 +369,51 @@ namespace deneme
             //******* SMS**********//
             if ((GeneralAlarm == "E-Posta ve Sms Gönder") || (GeneralAlarm == "Sms Gönder"))
             {
+                // Sms is sent at once through the gateway (SendSmsServer waits at most 3 s) to
+                // each Sms recipient and logged in SentMailSms with MailSms true, SentOrNot from
+                // the gateway's answer.
+                if (textBox58.ReadOnly == true)
+                {
+                    if (textBox58.Text != "")
+                    {
+                        string SelectCommand2 = "Select * From MailSmsRecipients where MailSms=@MailSms";
+                        SqlConnection db2 = new SqlConnection(ConnectionStr);
+                        SqlCommand cmd2 = new SqlCommand(SelectCommand2, db2);
+                        cmd2.Parameters.Add("@MailSms", SqlDbType.Bit).Value = true;
+                        SqlDataAdapter adapter2 = new SqlDataAdapter();
+                        adapter2.SelectCommand = cmd2;
+                        DataTable table2 = new DataTable();
+                        adapter2.Fill(table2);
+                        for (int i = 0; i < table2.Rows.Count; i++)
+                        {
+                            SmsGsm = table2.Rows[i]["AddessNo"].ToString();
+                            SmsText = Prm[6] + " " + Convert.ToString(dt1) + " " + MailDeviceName + " " + MailDeviceCh + " " + Prm[2].Replace("&#186", "º") + " " + Prm[3];
+                            SmsSendOkay = false;
+                            SmsSendError = false;
+                            SmsCommand = "Send";
+                            SendSmsServer();
+
+                            SqlConnection db = new SqlConnection(ConnectionStr);
+                            string InsertCommand = "Insert Into SentMailSms (MailDeviceIP,MailDeviceName,MailDeviceCh,MailSubject,MailBody,MailAddress,MailSms,MailDate,SentOrNot) values (@MailDeviceIP,@MailDeviceName,@MailDeviceCh,@MailSubject,@MailBody,@MailAddress,@MailSms,@MailDate,@SentOrNot)";
+                            SqlCommand cmd = new SqlCommand(InsertCommand, db);
+                            cmd.Parameters.Add("@MailDeviceIP", SqlDbType.NVarChar).Value = MailDeviceIP;
+                            cmd.Parameters.Add("@MailDeviceName", SqlDbType.NVarChar).Value = MailDeviceName;
+                            cmd.Parameters.Add("@MailDeviceCh", SqlDbType.NVarChar).Value = MailDeviceCh;
+                            cmd.Parameters.Add("@MailSubject", SqlDbType.NVarChar).Value = Prm[6] + " " + Convert.ToString(dt1);
+                            cmd.Parameters.Add("@MailBody", SqlDbType.NVarChar).Value = SmsText;
+                            cmd.Parameters.Add("@MailAddress", SqlDbType.NVarChar).Value = SmsGsm;
+                            cmd.Parameters.Add("@MailSms", SqlDbType.Bit).Value = true;
+                            cmd.Parameters.Add("@MailDate", SqlDbType.DateTime).Value = System.DateTime.Now;
+                            cmd.Parameters.Add("@SentOrNot", SqlDbType.Bit).Value = SmsSendOkay;
+                            db.Open();
+                            cmd.ExecuteNonQuery();
+                            db.Close();
+                            db.Dispose();
+                            cmd.Dispose();
+                            SqlConnection.ClearAllPools();
+                        }
+                    }
+                }
             }
         }
 
@@ -447,6 +492,28 @@ namespace deneme
                         }
                         else
                         {
+                            if (SmsCommand == "Send")
+                            {
+                                Writer.Write("GET /api_http/");
+                                Writer.Write("sendsms.asp?");
+                                Writer.Write("user=YOUR_SMS_USER&"); //Telekom bilgileri
+                                Writer.Write("password=YOUR_SMS_PASSWORD&"); //Telekom bilgileri
+                                Writer.Write("gsm=" + SmsGsm + "&");
+                                Writer.Write("text=" + Uri.EscapeDataString(SmsText));
+                                Writer.Write(" HTTP/1.1\r\n");
+                                Writer.Write("Host: www.postaguvercini.com\r\n\r\n");
+                                Writer.Write(" \r\n");
+                                Writer.Flush();
+
+                                // "OK msgid=..." is a sent Sms; "ERR ..." (account, credit,
+                                // number) is not, and goes to the catch as an error.
+                                string Snc = Reader.ReadToEnd();
+                                if (Snc.IndexOf("msgid=") == -1)
+                                {
+                                    Client.Close();
+                                    throw new Exception(Snc);
+                                }
+                            }
                         }
                         Client.Close();
                         SmsSendOkay = true;
@@ -523,6 +590,11 @@ namespace deneme
                 // Once no row is in alarm, the siren stops and the latch resets, so the next alarm
                 // plays again.
                 AlarmVoiceStart = false;
+                if (CancelSiren == true)
+                {
+                    CancelSiren = false;
+                    pictureBox24.Image = IXRENEX.Properties.Resources.siran;
+                }
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
                 pictureBox24.Visible = false;
             }

@@ -2733,6 +2733,7 @@ namespace deneme
             this.pictureBox1.Click += new EventHandler(this.pictureBox1_Click);
             this.pictureBox2.Click += new EventHandler(this.pictureBox2_Click);
             this.pictureBox12.Click += new EventHandler(this.pictureBox12_Click);
+            this.pictureBox24.Click += new EventHandler(this.pictureBox24_Click);
             this.tabPage3.Click += new EventHandler(this.tabPage3_Click);
             this.checkBox1.CheckedChanged += new EventHandler(this.checkBox1_CheckedChanged);
             this.checkBox2.CheckedChanged += new EventHandler(this.checkBox2_CheckedChanged);
