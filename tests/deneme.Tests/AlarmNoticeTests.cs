@@ -54,31 +54,28 @@ namespace deneme.Tests
 
         static string TempDir() { string d = Path.Combine(Path.GetTempPath(), "alarm-" + Guid.NewGuid().ToString("N")); Directory.CreateDirectory(d); return d; }
 
-        /// <summary>The mail account as saved and shown (read-only) on the settings page.</summary>
-        static void MailAccount(Form1 form, int port)
-        {
+        /// <summary>The mail account (MailSms true) as the settings page saves it.</summary>
+        static void MailAccount(Form1 form, int port) =>
             TestProgram.Query(form, "Insert Into MailSmsParameter (MailAccount,MailSmtp,Ssl,MailPort,MailPassword,SenderName,MailSms,Confirm) values ('alarm@example.com','127.0.0.1','False','" + port + "','gizli','Alarm','True','False')");
-            form.Get<TextBox>("textBox53").Text = "alarm@example.com";
-            form.Get<TextBox>("textBox53").ReadOnly = true;
-            form.Get<TextBox>("textBox54").Text = "127.0.0.1";
-            form.Get<TextBox>("textBox55").Text = port.ToString();
-            form.Get<TextBox>("textBox56").Text = "gizli";
-            form.Get<TextBox>("textBox57").Text = "Alarm";
-        }
 
-        static void SmsAccount(Form1 form)
-        {
+        /// <summary>The SMS account (MailSms false): the gateway's host.</summary>
+        static void SmsAccount(Form1 form) =>
             TestProgram.Query(form, "Insert Into MailSmsParameter (MailAccount,MailSmtp,MailPassword,MailSms,Confirm) values ('127.0.0.1','kullanici','sifre','False','False')");
-            form.Get<TextBox>("textBox58").Text = "127.0.0.1";
-            form.Get<TextBox>("textBox58").ReadOnly = true;
+
+        /// <summary>A recipient: an address (sms false) or a phone number (sms true).</summary>
+        static void Recipient(Form1 form, string address, bool sms) =>
+            TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('" + address + "','Ad','" + sms + "')");
+
+        /// <summary>The alarm action and siren saved, then read back as the program does.</summary>
+        static void Settings(Form1 form, string action, string sound = "")
+        {
+            TestProgram.Query(form, "Update TempHumParameter set GeneralAlarm='" + action + "', AlarmVoice='" + (sound != "") + "', AlarmVoiceWay='" + sound + "'");
+            form.Call("LoadParameter");
         }
 
         /// <summary>A temperature alarm starts on device Oda1 (no stored state: a start), as the device readers report it.</summary>
-        static void AlarmStarts(Form1 form, string action)
-        {
-            form.Set("GeneralAlarm", action);
+        static void AlarmStarts(Form1 form) =>
             form.Call("AlarmStartStopDatabase", "⇧", "", "Oda1", "10.0.0.5", "30,5 ºC", "45 %Rh", "10 - 25 ºC", "30 - 60 %Rh", true, false, "TempAlarmStopStart", "HumAlarmStopStart", "Depo");
-        }
 
         static System.Data.DataRow[] Sent(Form1 form, string mailSms) =>
             TestProgram.Query(form, "Select * From SentMailSms where MailSms='" + mailSms + "' order by RecNo").Rows.Cast<System.Data.DataRow>().ToArray();
@@ -94,9 +91,10 @@ namespace deneme.Tests
                 using (var form = TestProgram.StartFresh())
                 {
                     MailAccount(form, port);
-                    TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('bir@example.com','Bir','False')");
-                    TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('iki@example.com','İki','False')");
-                    AlarmStarts(form, "E-Posta Gönder");
+                    Recipient(form, "bir@example.com", false);
+                    Recipient(form, "iki@example.com", false);
+                    Settings(form, "E-Posta Gönder");
+                    AlarmStarts(form);
                     Assert.Equal(2, form.Get<DataGridView>("DgMail").Rows.Count);
 
                     Assert.True(TestProgram.Pump(() => form.Get<DataGridView>("DgMail").Rows.Count == 0, 20000));
@@ -120,8 +118,9 @@ namespace deneme.Tests
             using (var form = TestProgram.StartFresh())
             {
                 MailAccount(form, FreePort());
-                TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('bir@example.com','Bir','False')");
-                AlarmStarts(form, "E-Posta ve Sms Gönder");
+                Recipient(form, "bir@example.com", false);
+                Settings(form, "E-Posta ve Sms Gönder");
+                AlarmStarts(form);
                 Assert.True(TestProgram.Pump(() => form.Get<DataGridView>("DgMail").Rows.Count == 0, 20000));
                 Assert.Equal(false, Sent(form, "False").Single()["SentOrNot"]);
                 form.Close();
@@ -139,12 +138,12 @@ namespace deneme.Tests
                 using (var form = TestProgram.StartFresh())
                 {
                     MailAccount(form, port);
-                    var recipients = form.Get<ComboBox>("comboBox20");
-                    recipients.DropDownStyle = ComboBoxStyle.DropDownList;
-                    recipients.Items.Add("bir@example.com");
-                    recipients.SelectedIndex = 0;
+                    Recipient(form, "bir@example.com", false);
+                    Settings(form, "İşlem Yok");
+                    TestProgram.Dialogs.Clear();
                     using (TestProgram.AnswerDialogs(DialogResult.OK))
                         FormAccess.Click(form, "button24_Click");
+                    Assert.Contains(TestProgram.Dialogs, d => d.Contains("E-Posta Gönderildi"));
                     Assert.Single(Directory.GetFiles(Path.Combine(maildir, "new")));
                     Assert.Equal(true, TestProgram.Query(form, "Select Confirm From MailSmsParameter where MailSms='True'").Rows[0][0]);
                     form.Close();
@@ -163,13 +162,14 @@ namespace deneme.Tests
                 using (var form = TestProgram.StartFresh())
                 {
                     SmsAccount(form);
+                    Recipient(form, "05321234567", true);
+                    Recipient(form, "123", true);
+                    Settings(form, "Sms Gönder");
                     FormAccess.Click(form, "button23_Click");
                     Assert.True(TestProgram.Pump(() => form.Get<TextBox>("textBox78").Text == "7"));
                     Assert.True(TestProgram.Pump(() => true.Equals(TestProgram.Query(form, "Select Confirm From MailSmsParameter where MailSms='False'").Rows[0][0])));
 
-                    TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('05321234567','Bir','True')");
-                    TestProgram.Query(form, "Insert Into MailSmsRecipients (AddessNo,AddressName,MailSms) values ('123','Yanlış','True')");
-                    AlarmStarts(form, "Sms Gönder");
+                    AlarmStarts(form);
                     var rows = Sent(form, "True");
                     Assert.Equal(new object[] { "05321234567", "123" }, rows.Select(r => r["MailAddress"]).ToArray());
                     Assert.Equal(new object[] { true, false }, rows.Select(r => r["SentOrNot"]).ToArray());
@@ -194,8 +194,7 @@ namespace deneme.Tests
                 var icon = form.Get<PictureBox>("pictureBox24");
                 int plays = 0;
                 player.PlayStateChange += (s, e) => { if (e.newState == 3) plays++; };
-                form.Set("AlarmVoiceEnable", true);
-                form.Set("AlarmVoiceFile", sound);
+                Settings(form, "Veritabanına Kaydet", sound);
                 var grid = form.Get<DataGridView>("dataGridView1");
                 grid.Rows.Add();
                 grid.Rows[0].DefaultCellStyle.BackColor = System.Drawing.Color.OrangeRed;
