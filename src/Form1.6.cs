@@ -603,8 +603,8 @@ namespace deneme
 
 
 
-            // The SMS result is written to the SentMailSms log with MailSms set to true, and the
-            // credit is shown in textBox78.
+            // The last SMS request's result confirms the SMS account (MailSmsParameter, MailSms false), and the
+            // credit is shown in textBox78. Alarm SMS are logged in SentMailSms by MailPreparation.
             if (SmsSendOkay == true)
             {
                 textBox78.Text = SmsPcs;
