@@ -50,6 +50,10 @@ namespace deneme
                     dataGridView1.Rows.Add(dr["DeviceName"].ToString(), dr["DeviceIp"].ToString(), new Bitmap(Resources.no_1_), "", 0, "0",
                         dr["DeviceType"].ToString(), dr["DataRecord"].ToString(), false, dr["DevicePort"].ToString(), "", "", "", "", "", "", "");
                 }
+                // Selecting again shows the first device with its cells filled.
+                dataGridView1.ClearSelection();
+                if (dataGridView1.Rows.Count > 0)
+                    dataGridView1.Rows[0].Cells[0].Selected = true;
                 // TH-02 listeners are opened again for the new list.
                 timer7.Enabled = false;
                 timer7.Enabled = true;
