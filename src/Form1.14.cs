@@ -497,6 +497,7 @@ namespace deneme
             }
             // The PNG is written into the BackUp folder under the startup path and named after the
             // selected report type. Running the same report type again replaces the earlier file.
+            System.IO.Directory.CreateDirectory(Application.StartupPath + @"\BackUp");
             flag.Save(Application.StartupPath + @"\BackUp\" + comboBox22.Text + " Grafiği.png", System.Drawing.Imaging.ImageFormat.Png);
             pictureBox10.Image = flag;
             pictureBox10.Visible = true;

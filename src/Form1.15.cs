@@ -85,6 +85,9 @@ namespace deneme
             comboBox18.SelectedIndex = Convert.ToInt32(prm["TimeOut"]);
 
             LoadAllColor(dt);
+            // ViewKanal "1" (the default) is the one-view layout of the channel display tab.
+            if (prm["ViewKanal"].ToString() == "1")
+                Kanal1GoruntuAyarla(4, 10, 40, 12);
 
             sqlcommand = new SqlCommand("Select * From MailSmsParameter", connect);
             da.SelectCommand = sqlcommand;

@@ -702,7 +702,7 @@ namespace deneme
 						label153H.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149H.Font = new System.Drawing.Font("Verdana", (float)(Temp7Font/2), System.Drawing.FontStyle.Bold);
+							label149H.Font = new System.Drawing.Font("Verdana", (float)(Temp8Font/2), System.Drawing.FontStyle.Bold);
 							label149H.BackColor = TempAlarmBackColor;
 							label151H.BackColor = HumAlarmBackColor;
 							label149H.ForeColor = TempAlarmForeColor;
@@ -710,7 +710,7 @@ namespace deneme
 						}
 						else
 						{
-							label149H.Font = new System.Drawing.Font("Verdana", (float)Temp7Font, System.Drawing.FontStyle.Bold);
+							label149H.Font = new System.Drawing.Font("Verdana", (float)Temp8Font, System.Drawing.FontStyle.Bold);
 							label149H.BackColor = TempBackColor;
 							label151H.BackColor = HumBackColor;
 							label149H.ForeColor = TempForeColor;

@@ -478,6 +478,8 @@ namespace deneme
                     using (WebClient wc = new WebClient())
                     {
                         wc.DownloadFileCompleted += TxtDownLoadComplete;
+                        wc.DownloadProgressChanged += wc_DownloadProgressChanged;
+                        Directory.CreateDirectory(Application.StartupPath + @"\BackUp");
                         wc.DownloadFileAsync(new System.Uri("https://updates.example/program/TH-ALL.txt"), Application.StartupPath + @"\BackUp\TH-ALL.txt");
                     }
                 }
