@@ -191,7 +191,7 @@ namespace deneme
                 // new HTML is assigned, so no earlier report remains visible.
                 webBrowser1.Navigate("about:blank");
                 HtmlDocument doc = webBrowser1.Document;
-                doc.Write(string.Empty);
+                doc?.Write(string.Empty);
                 webBrowser1.DocumentText = Html;
 
                 // Above 14 rows, columns 1 and 2 are narrowed by 10 pixels each.
