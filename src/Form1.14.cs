@@ -191,7 +191,7 @@ namespace deneme
                 // new HTML is assigned, so no earlier report remains visible.
                 webBrowser1.Navigate("about:blank");
                 HtmlDocument doc = webBrowser1.Document;
-                doc.Write(string.Empty);
+                doc?.Write(string.Empty);
                 webBrowser1.DocumentText = Html;
 
                 // Above 14 rows, columns 1 and 2 are narrowed by 10 pixels each.
@@ -497,6 +497,7 @@ namespace deneme
             }
             // The PNG is written into the BackUp folder under the startup path and named after the
             // selected report type. Running the same report type again replaces the earlier file.
+            System.IO.Directory.CreateDirectory(Application.StartupPath + @"\BackUp");
             flag.Save(Application.StartupPath + @"\BackUp\" + comboBox22.Text + " Grafiği.png", System.Drawing.Imaging.ImageFormat.Png);
             pictureBox10.Image = flag;
             pictureBox10.Visible = true;
