@@ -196,6 +196,7 @@ namespace deneme.Tests
                 player.PlayStateChange += (s, e) => { if (e.newState == 3) plays++; };
                 Settings(form, "Veritabanına Kaydet", sound);
                 var grid = form.Get<DataGridView>("dataGridView1");
+                form.Get<Timer>("timer1").Enabled = false; // the row below is no device to poll
                 grid.Rows.Add();
                 grid.Rows[0].DefaultCellStyle.BackColor = System.Drawing.Color.OrangeRed;
 
