@@ -50,6 +50,10 @@ namespace deneme
                     dataGridView1.Rows.Add(dr["DeviceName"].ToString(), dr["DeviceIp"].ToString(), new Bitmap(Resources.no_1_), "", 0, "0",
                         dr["DeviceType"].ToString(), dr["DataRecord"].ToString(), false, dr["DevicePort"].ToString(), "", "", "", "", "", "", "");
                 }
+                // Selecting again shows the first device with its cells filled.
+                dataGridView1.ClearSelection();
+                if (dataGridView1.Rows.Count > 0)
+                    dataGridView1.Rows[0].Cells[0].Selected = true;
                 // TH-02 listeners are opened again for the new list.
                 timer7.Enabled = false;
                 timer7.Enabled = true;
@@ -85,6 +89,9 @@ namespace deneme
             comboBox18.SelectedIndex = Convert.ToInt32(prm["TimeOut"]);
 
             LoadAllColor(dt);
+            // ViewKanal "1" (the default) is the one-view layout of the channel display tab.
+            if (prm["ViewKanal"].ToString() == "1")
+                Kanal1GoruntuAyarla(4, 10, 40, 12);
 
             sqlcommand = new SqlCommand("Select * From MailSmsParameter", connect);
             da.SelectCommand = sqlcommand;
