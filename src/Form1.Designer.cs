@@ -2121,10 +2121,12 @@ namespace deneme
             this.checkBox25.Location = new Point(8, 108);
             this.checkBox25.Size = new Size(110, 22);
             this.checkBox25.Name = "checkBox25";
+            this.checkBox25.AutoCheck = false;
             this.checkBox25.Text = "Otomatik";
             this.checkBox23.Location = new Point(126, 108);
             this.checkBox23.Size = new Size(110, 22);
             this.checkBox23.Name = "checkBox23";
+            this.checkBox23.AutoCheck = false;
             this.checkBox23.Text = "EA";
             this.label88.Location = new Point(244, 108);
             this.label88.Size = new Size(110, 22);
@@ -2140,6 +2142,7 @@ namespace deneme
             this.checkBox24.Location = new Point(126, 136);
             this.checkBox24.Size = new Size(110, 22);
             this.checkBox24.Name = "checkBox24";
+            this.checkBox24.AutoCheck = false;
             this.checkBox24.Text = "EB";
             this.label90.Location = new Point(244, 136);
             this.label90.Size = new Size(110, 22);
@@ -2336,6 +2339,7 @@ namespace deneme
             this.checkBox22.Location = new Point(8, 78);
             this.checkBox22.Size = new Size(110, 22);
             this.checkBox22.Name = "checkBox22";
+            this.checkBox22.AutoCheck = false;
             this.checkBox22.Text = "Zorla Kur";
             this.label138.Location = new Point(8, 106);
             this.label138.Size = new Size(110, 22);
@@ -2368,6 +2372,7 @@ namespace deneme
             this.checkBox21.Location = new Point(8, 78);
             this.checkBox21.Size = new Size(110, 22);
             this.checkBox21.Name = "checkBox21";
+            this.checkBox21.AutoCheck = false;
             this.checkBox21.Text = "Tuş Sesi";
             this.label137.Location = new Point(8, 106);
             this.label137.Size = new Size(110, 22);

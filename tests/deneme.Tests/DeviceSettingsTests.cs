@@ -32,7 +32,7 @@ namespace deneme.Tests
 
             public bool Has(string start) { lock (lines) return lines.Any(l => l.StartsWith(start)); }
             public int Count(string start) { lock (lines) return lines.Count(l => l.StartsWith(start)); }
-            public void Dispose() { if (!p.HasExited) p.Kill(); p.WaitForExit(2000); lock (lines) File.WriteAllLines("/tmp/i6-" + Port + ".log", lines); }
+            public void Dispose() { if (!p.HasExited) p.Kill(); p.WaitForExit(2000); }
 
             public static int FreePort()
             {
@@ -68,7 +68,7 @@ namespace deneme.Tests
         static string Cell(Form1 form, int i) => Convert.ToString(form.Get<DataGridView>("dataGridView1").Rows[0].Cells[i].Value);
         static string Text(Form1 form, string control) => form.Get<Control>(control).Text;
         static void Type(Form1 form, string control, string text) => form.Get<Control>(control).Text = text;
-        static string Stored(Form1 form) => Convert.ToString(TestProgram.Query(form, "Select DeviceIp + ':' + DevicePort From TempHumDevice").Rows[0][0]);
+        static string Stored(Form1 form) { var r = TestProgram.Query(form, "Select DeviceIp, DevicePort From TempHumDevice").Rows[0]; return r[0] + ":" + r[1]; }
 
         static void Edit(Form1 form) { using (TestProgram.AnswerDialogs(DialogResult.OK)) form.Get<CheckBox>("checkBox1").Checked = true; }
 
@@ -108,8 +108,10 @@ namespace deneme.Tests
         public void Wa7SettingsPageChangesIpAndPortAndTheRowFollowsAndMailChecksItsOwnBox()
         {
             using (var wa7 = new Device("wa7"))
-            using (var form = Start("localhost", wa7.Port, "WA-7"))
+            using (var form = Start("127.0.0.1", wa7.Port, "WA-7"))
             {
+                TestProgram.Query(form, "Update TempHumDevice set DeviceIp='localhost'");   // so that 127.0.0.1 is a new IP
+                form.Get<DataGridView>("dataGridView1").Rows[0].Cells[1].Value = "localhost";
                 FormAccess.Click(form, "button7_Click");
                 int port = Device.FreePort();
                 Edit(form);
