@@ -38,7 +38,7 @@ namespace deneme.Tests
             {
                 for (var r = new Random(); ;)
                 {
-                    var l = new TcpListener(IPAddress.Any, r.Next(5100, 9999));
+                    var l = new TcpListener(IPAddress.Loopback, r.Next(5100, 9999));
                     try { l.Start(); return ((IPEndPoint)l.LocalEndpoint).Port; } catch (SocketException) { } finally { l.Stop(); }
                 }
             }

@@ -112,7 +112,7 @@ namespace deneme.Tests
         public void ReportIsMailedToAValidAddressOnly()
         {
             string dir = Path.Combine(Path.GetTempPath(), "mail-" + Guid.NewGuid().ToString("N"));
-            int port = new Random().Next(20000, 40000);
+            int port = new Random().Next(20000, 32000); // the program reads the port with Convert.ToInt16
             var smtp = Process.Start(new ProcessStartInfo("/usr/bin/python3", "stubs/MailSms/smtp_server.py --port " + port + " --maildir " + dir)
             { WorkingDirectory = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(ReportTests).Assembly.Location), "../../../../..")), UseShellExecute = false, RedirectStandardOutput = true });
             try
