@@ -876,7 +876,7 @@ namespace deneme
             this.label153A.Font = new Font("Microsoft Sans Serif", 10F, FontStyle.Bold);
             this.label153A.TextAlign = ContentAlignment.MiddleCenter;
             this.label147A.Location = new Point(10, 10);
-            this.label147A.Size = new Size(305, 320);
+            this.label147A.Size = new Size(636, 500);
             this.label147A.Name = "label147A";
             this.label147A.AutoSize = false;
             this.label147A.BorderStyle = BorderStyle.FixedSingle;
