@@ -13,37 +13,6 @@ namespace deneme.Tests
 {
     public class DeviceSettingsTests
     {
-        /// <summary>A device stand-in (stubs/Devices) run as a child process on a free port; its stdout lines are kept.</summary>
-        sealed class Device : IDisposable
-        {
-            readonly Process p;
-            readonly List<string> lines = new List<string>();
-            public readonly int Port = FreePort();
-
-            public Device(string kind, string args = "")
-            {
-                string where = kind == "th02" ? "--connect 127.0.0.1:" + Port : "--port " + Port;
-                p = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Path.GetDirectoryName(typeof(Device).Assembly.Location), "Devices.exe") + "\" " + kind + " " + where + " " + args)
-                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 });
-                p.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
-                p.BeginOutputReadLine();
-                if (kind != "th02") Assert.True(TestProgram.Pump(() => Has("LISTEN")));
-            }
-
-            public bool Has(string start) { lock (lines) return lines.Any(l => l.StartsWith(start)); }
-            public int Count(string start) { lock (lines) return lines.Count(l => l.StartsWith(start)); }
-            public void Dispose() { if (!p.HasExited) p.Kill(); p.WaitForExit(2000); }
-
-            public static int FreePort()
-            {
-                for (var r = new Random(); ;)
-                {
-                    var l = new TcpListener(IPAddress.Loopback, r.Next(5100, 9999));
-                    try { l.Start(); return ((IPEndPoint)l.LocalEndpoint).Port; } catch (SocketException) { } finally { l.Stop(); }
-                }
-            }
-        }
-
         /// <summary>Adds the device as the user does (settings tab, new row, save), polls every 200 ms and waits until it answered.</summary>
         static Form1 Start(string ip, int port, string model)
         {
@@ -89,35 +58,35 @@ namespace deneme.Tests
         [Fact]
         public void Wa7MainPageSendsLimitsAndSwitchesAnOutput()
         {
-            using (var wa7 = new Device("wa7", "--temp 23,5 --hum 45 --temp-limits 10,0/30,0 --hum-limits 30/70"))
+            using (var wa7 = new Stub("wa7", "--temp 23,5 --hum 45 --temp-limits 10,0/30,0 --hum-limits 30/70"))
             using (var form = Start("127.0.0.1", wa7.Port, "WA-7"))
             {
                 Assert.True(TestProgram.Pump(() => Text(form, "textBox1") == "10,0"));
                 Edit(form);
                 Type(form, "textBox1", "12,5"); Type(form, "textBox2", "28,0"); Type(form, "textBox4", "35"); Type(form, "textBox3", "65");
                 Send(form, () => FormAccess.Click(form, "button6_Click"));
-                Assert.True(wa7.Has("SET temp-limits 12,5..28,0"));
-                Assert.True(wa7.Has("SET hum-limits 35..65"));
+                Assert.True(wa7.Count("SET temp-limits 12,5..28,0") > 0);
+                Assert.True(wa7.Count("SET hum-limits 35..65") > 0);
                 Assert.True(TestProgram.Pump(() => Text(form, "textBox1") == "12,5" && Text(form, "textBox3") == "65"));
                 Send(form, () => FormAccess.Click(form, "button10_Click"));
-                Assert.True(wa7.Has("SET output 1 on"));
+                Assert.True(wa7.Count("SET output 1 on") > 0);
                 form.Close();
             }
         }
         [Fact]
         public void Wa7SettingsPageChangesIpAndPortAndTheRowFollowsAndMailChecksItsOwnBox()
         {
-            using (var wa7 = new Device("wa7"))
+            using (var wa7 = new Stub("wa7"))
             using (var form = Start("127.0.0.1", wa7.Port, "WA-7"))
             {
                 TestProgram.Query(form, "Update TempHumDevice set DeviceIp='localhost'");   // so that 127.0.0.1 is a new IP
                 form.Get<DataGridView>("dataGridView1").Rows[0].Cells[1].Value = "localhost";
                 FormAccess.Click(form, "button7_Click");
-                int port = Device.FreePort();
+                int port = Stub.FreePort();
                 Edit(form);
                 Type(form, "textBox18", "127.0.0.1"); Type(form, "textBox17", port.ToString());
                 Send(form, () => FormAccess.Click(form, "label33_Click"));
-                Assert.True(wa7.Has("SET ip-port 127.0.0.1 " + port));
+                Assert.True(wa7.Count("SET ip-port 127.0.0.1 " + port) > 0);
                 Assert.Equal("127.0.0.1:" + port, Stored(form));
                 Assert.Equal(new[] { "127.0.0.1", port.ToString() }, new[] { Cell(form, 1), Cell(form, 9) });
                 int polls = wa7.Count("REQ poll");
@@ -125,7 +94,7 @@ namespace deneme.Tests
                 Edit(form);
                 Type(form, "textBox25", "yanlış"); Type(form, "textBox22", "servis@firma.com");
                 Send(form, () => FormAccess.Click(form, "label37_Click"));
-                Assert.True(wa7.Has("SET mail-h servis@firma.com"));
+                Assert.True(wa7.Count("SET mail-h servis@firma.com") > 0);
                 form.Close();
             }
         }
@@ -133,18 +102,18 @@ namespace deneme.Tests
         [Fact]
         public void Wa7RecordsAreListedCopiedToThePcAndErased()
         {
-            using (var wa7 = new Device("wa7", "--temp 35,0 --temp-limits 10,0/30,0"))
+            using (var wa7 = new Stub("wa7", "--temp 35,0 --temp-limits 10,0/30,0"))
             using (var form = Start("127.0.0.1", wa7.Port, "WA-7"))
             {
                 FormAccess.Click(form, "button8_Click");
                 var records = form.Get<DataGridView>("dataGridView3");
                 FormAccess.Click(form, "button16_Click");
                 Assert.True(TestProgram.Pump(() => records.Rows.Count > 0));
-                Assert.True(wa7.Has("SET listed"));
+                Assert.True(wa7.Count("SET listed") > 0);
                 int shown = records.Rows.Count;
                 using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button18_Click");
                 Assert.Equal(shown, TestProgram.Query(form, "Select * From TempHumEvent").Rows.Count);
-                Assert.True(TestProgram.Pump(() => wa7.Has("SET records erased")));
+                Assert.True(TestProgram.Pump(() => wa7.Count("SET records erased") > 0));
                 form.Close();
             }
         }
@@ -152,7 +121,7 @@ namespace deneme.Tests
         [Fact]
         public void Wa7RefusesABadPortAndSendsNothing()
         {
-            using (var wa7 = new Device("wa7"))
+            using (var wa7 = new Stub("wa7"))
             using (var form = Start("127.0.0.1", wa7.Port, "WA-7"))
             {
                 FormAccess.Click(form, "button7_Click");
@@ -161,7 +130,7 @@ namespace deneme.Tests
                 using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "label33_Click");
                 Assert.Contains("Port Numarası + Hane Olmalıdır !", TestProgram.Dialogs.Last());
                 TestProgram.Pump(() => false, 1000);
-                Assert.False(wa7.Has("CMD"));
+                Assert.False(wa7.Count("CMD") > 0);
                 form.Close();
             }
         }
@@ -169,26 +138,26 @@ namespace deneme.Tests
         [Fact]
         public void Th03PanelSendsPortLimitsAndSavesZoneNames()
         {
-            using (var th03 = new Device("th03", "--ch1 21,0/40 --ch2 -5,0/40 --ch3 none"))
+            using (var th03 = new Stub("th03", "--ch1 21,0/40 --ch2 -5,0/40 --ch3 none"))
             using (var form = Start("127.0.0.1", th03.Port, "TH-03 Serisi"))
             {
                 Assert.True(TestProgram.Pump(() => Text(form, "textBox48") == th03.Port.ToString()));
-                int port = Device.FreePort();
+                int port = Stub.FreePort();
                 Edit(form);
                 Type(form, "textBox48", port.ToString());
                 Send(form, () => FormAccess.Click(form, "label91_Click"));
-                Assert.True(th03.Has("SET port " + port));
+                Assert.True(th03.Count("SET port " + port) > 0);
                 Assert.Equal("127.0.0.1:" + port, Stored(form));
                 Assert.Equal(port.ToString(), Cell(form, 9));
                 Edit(form);
                 Type(form, "textBox47", "35/65%Rh");
                 Send(form, () => form.Call("textBox47_MouseDoubleClick", form, Mouse));
-                Assert.True(th03.Has("SET ch1-hum-limits 35..65"));
+                Assert.True(th03.Count("SET ch1-hum-limits 35..65") > 0);
                 Assert.True(TestProgram.Pump(() => Text(form, "textBox47") == "35/65%Rh"));   // polled on the new port
                 Edit(form);
                 Type(form, "textBox34", "-10,5/5,0ºC");
                 Send(form, () => form.Call("textBox34_KeyUp", form, new KeyEventArgs(Keys.Enter)));
-                Assert.True(th03.Has("SET ch2-temp-limits -10,5..5,0"));
+                Assert.True(th03.Count("SET ch2-temp-limits -10,5..5,0") > 0);
                 Edit(form);
                 Type(form, "textBox32", "Soğuk Oda");
                 using (TestProgram.AnswerDialogs(DialogResult.OK)) form.Call("textBox32_MouseDoubleClick", form, Mouse);
@@ -200,7 +169,7 @@ namespace deneme.Tests
         [Fact]
         public void Th03RefusesAShortPasswordAndKeepsARejectedPort()
         {
-            using (var th03 = new Device("th03"))
+            using (var th03 = new Stub("th03"))
             using (var form = Start("127.0.0.1", th03.Port, "TH-03 Serisi"))
             {
                 Edit(form);
@@ -219,7 +188,7 @@ namespace deneme.Tests
         [Fact]
         public void Th02PasswordGoesWithTheNextFrameAndAShortOneIsRefused()
         {
-            using (var th02 = new Device("th02", "--interval 0,3"))
+            using (var th02 = new Stub("th02", "--interval 0,3"))
             using (var form = Start("127.0.0.1", th02.Port, "TH-02 Serisi"))
             {
                 Assert.True(form.Get<GroupBox>("groupBox19").Visible);
@@ -231,7 +200,7 @@ namespace deneme.Tests
                 Assert.Equal("", Cell(form, 13));
                 Type(form, "textBox71", "4321");
                 using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button6_Click");
-                Assert.True(TestProgram.Pump(() => th02.Has("SET password 4321")));
+                Assert.True(TestProgram.Pump(() => th02.Count("SET password 4321") > 0));
                 Assert.Equal(1, th02.Count("CMD"));
                 form.Close();
             }

@@ -34,7 +34,7 @@ namespace deneme.Tests
         public void Type(string line) { int n = Count("SET"); p.StandardInput.WriteLine(line); Assert.True(TestProgram.Pump(() => Count("SET") > n)); }
         public void Dispose() { if (!p.HasExited) p.Kill(); p.WaitForExit(2000); }
 
-        static int FreePort()
+        internal static int FreePort()
         {
             for (var r = new Random(); ;)
             {
