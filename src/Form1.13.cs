@@ -132,17 +132,16 @@ namespace deneme
                     {
                         dataGridView1.Rows[i].Cells[8].Value = true;
                     }
-                    // The 15, 30 and 45 minute options fire only at exactly that minute past the
-                    // hour, so each fires once per hour. For example, "30 Dakikada Bir" fires at 10:30
-                    // and 11:30, not every 30 minutes.
-                    if (Minutes == 15)
+                    // "15 Dakikada Bir" fires at minutes 0, 15, 30 and 45; "30 Dakikada Bir" at 0
+                    // and 30; "45 Dakikada Bir" only at 45.
+                    if (Minutes % 15 == 0)
                     {
                         if (MemoryRead == "15 Dakikada Bir")                    //15 Dakikalık
                         {
                             dataGridView1.Rows[i].Cells[8].Value = true;
                         }
                     }
-                    if (Minutes == 30)
+                    if (Minutes % 30 == 0)
                     {
                         if (MemoryRead == "30 Dakikada Bir")                    //30 Dakikalık
                         {
