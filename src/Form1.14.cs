@@ -294,9 +294,8 @@ namespace deneme
                             Content = Content + "<td width=100 bgcolor=\"#E5E5E5\"> <div align=\"center\" > <font color=\"#000000\"> <b> Nem Sınırları </b> </font> </div> </td>" + System.Environment.NewLine;
                             Content = Content + "<td width=100 bgcolor=\"#E5E5E5\"> <div align=\"center\" > <font color=\"#000000\"> <b> Tarih </b> </font> </div> </td>" + System.Environment.NewLine;
                             Content = Content + "<td width=100 bgcolor=\"#E5E5E5\"> <div align=\"center\" > <font color=\"#000000\"> <b> Olay </b> </font> </div> </td> </tr> " + System.Environment.NewLine;
-                            // The loop stops before the last grid row, and only selected rows are
-                            // copied into the table.
-                            for (int i = 0; i < dataGridView7.Rows.Count - 1; i++)
+                            // Only the selected rows are copied into the table.
+                            for (int i = 0; i < dataGridView7.Rows.Count; i++)
                             {
                                 if (dataGridView7.Rows[i].Selected == true)
                                 {

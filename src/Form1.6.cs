@@ -452,8 +452,8 @@ namespace deneme
 
                             Writer.Write("GET /api_http/");
                             Writer.Write("querycredit.asp?");
-                            Writer.Write("user=YOUR_SMS_USER&"); //Telekom bilgileri
-                            Writer.Write("password=YOUR_SMS_PASSWORD"); //Telekom bilgileri
+                            Writer.Write("user=" + Uri.EscapeDataString(textBox59.Text) + "&"); //Telekom bilgileri
+                            Writer.Write("password=" + Uri.EscapeDataString(textBox60.Text)); //Telekom bilgileri
                             // The request line is written in pieces. The blank line after Host
                             // ends the headers, and ReadToEnd then waits until the server closes
                             // the connection.
@@ -496,8 +496,8 @@ namespace deneme
                             {
                                 Writer.Write("GET /api_http/");
                                 Writer.Write("sendsms.asp?");
-                                Writer.Write("user=YOUR_SMS_USER&"); //Telekom bilgileri
-                                Writer.Write("password=YOUR_SMS_PASSWORD&"); //Telekom bilgileri
+                                Writer.Write("user=" + Uri.EscapeDataString(textBox59.Text) + "&"); //Telekom bilgileri
+                                Writer.Write("password=" + Uri.EscapeDataString(textBox60.Text) + "&"); //Telekom bilgileri
                                 Writer.Write("gsm=" + SmsGsm + "&");
                                 Writer.Write("text=" + Uri.EscapeDataString(SmsText));
                                 Writer.Write(" HTTP/1.1\r\n");

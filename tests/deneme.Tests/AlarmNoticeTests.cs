@@ -44,12 +44,13 @@ namespace deneme.Tests
         static Process Smtp(int port, string maildir) =>
             Run("/usr/bin/python3", $"{Root}/stubs/MailSms/smtp_server.py --port {port} --maildir {maildir} --user alarm@example.com --password gizli", port);
 
-        static Process Gateway(string outFile)
+        /// <summary>The gateway with the account SmsAccount types into the settings, under <paramref name="password"/>.</summary>
+        static Process Gateway(string outFile, string password = "sifre")
         {
             string exe = Path.Combine(Root, "stubs/MailSms/bin/Release/net48/SmsGateway.exe");
             if (!File.Exists(exe))
                 Process.Start("dotnet", $"build {Root}/stubs/MailSms/SmsGateway.csproj -c Release").WaitForExit();
-            return Run("mono", $"{exe} --port 80 --out {outFile} --user YOUR_SMS_USER --password YOUR_SMS_PASSWORD --credit 7", 80);
+            return Run("mono", $"{exe} --port 80 --out {outFile} --user kullanici --password " + password + " --credit 7", 80);
         }
 
         static string TempDir() { string d = Path.Combine(Path.GetTempPath(), "alarm-" + Guid.NewGuid().ToString("N")); Directory.CreateDirectory(d); return d; }
@@ -177,6 +178,27 @@ namespace deneme.Tests
                     string sms = File.ReadAllText(outFile);
                     Assert.StartsWith("05321234567\tIsı alarm ", sms);
                     Assert.Contains("Oda1 Depo 30,5 ºC 45 %Rh", sms);
+                    form.Close();
+                }
+            }
+            finally { Stop(gateway); }
+        }
+
+        [Fact]
+        public void AlarmSmsRefusedForAWrongPasswordIsLoggedAsNotSent()
+        {
+            string outFile = Path.Combine(TempDir(), "sms.txt");
+            var gateway = Gateway(outFile, "baska");
+            try
+            {
+                using (var form = TestProgram.StartFresh())
+                {
+                    SmsAccount(form);
+                    Recipient(form, "05321234567", true);
+                    Settings(form, "Sms Gönder");
+                    AlarmStarts(form);
+                    Assert.Equal(false, Sent(form, "True").Single()["SentOrNot"]);
+                    Assert.False(File.Exists(outFile));
                     form.Close();
                 }
             }

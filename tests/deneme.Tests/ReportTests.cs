@@ -123,7 +123,9 @@ namespace deneme.Tests
                     TestProgram.Query(form, "Insert Into MailSmsParameter (MailAccount, MailSmtp, Ssl, MailPort, MailPassword, SenderName, MailSms) values ('rapor@x.com', '127.0.0.1', 'False', '" + port + "', 'pw', 'Rapor', 'True')");
                     form.Call("LoadParameter");
                     FormAccess.Click(form, "button25_Click");
-                    Rows(form).Rows[0].Selected = true;
+                    var last = Rows(form).Rows[Rows(form).Rows.Count - 1];
+                    Rows(form).ClearSelection();
+                    last.Selected = true; // the grid has no new-row line: the last row is a report row
                     form.Get<TextBox>("textBox63").Text = "müdür";
                     using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button26_Click");
                     Assert.Contains("Geçersiz E-Posta Adresi !", TestProgram.Dialogs.Last());
@@ -133,6 +135,8 @@ namespace deneme.Tests
                     Assert.Contains("E-Posta Gönderildi", TestProgram.Dialogs.Last());
                     string mail = File.ReadAllText(Directory.GetFiles(Path.Combine(dir, "new")).Single());
                     Assert.Contains("To: mudur@x.com", mail);
+                    string html = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(mail.Substring(mail.IndexOf("\n\n") + 2)));
+                    Assert.Contains(">" + last.Cells[5].Value + "<", html);
                     form.Close();
                 }
             }
