@@ -1,9 +1,11 @@
 // Command line and shared plumbing for the stand-ins of the devices the Isı Nem Takip program
 // (deneme.Form1) talks to: WA-7 (Wa7.cs) and TH-03 (Th03.cs), which the program polls over TCP,
 // and TH-02 (Th02.cs), which connects to the program's own listener.
-//   mono Devices.exe wa7  --port 5001 --temp 23,5 --hum 45
-//   mono Devices.exe th03 --port 5002 --ch1 21,0/40 --ch2 -5,0/40 --ch3 none
-//   mono Devices.exe th02 --connect 127.0.0.1:5003 --temp 23,5 --hum 40
+//   mono Devices.exe wa7  --ip 127.0.0.2 --port 5001 --temp 23,5 --hum 45
+//   mono Devices.exe th03 --ip 127.0.0.3 --port 5002 --ch1 21,0/40 --ch2 -5,0/40 --ch3 none
+//   mono Devices.exe th02 --ip 127.0.0.4 --connect 127.0.0.1:5003 --temp 23,5 --hum 40
+// --ip (default 127.0.0.1) is the device's own loopback address: WA-7 and TH-03 listen on it, TH-02
+// connects from it. The program tells devices apart by IP, so give each stand-in its own.
 // Every "--key value" option can also be given while running as a stdin line "key value".
 // stdout gets one line per event: REQ (plain poll), CMD (command as received), SET (state change),
 // REJECT, WARN, REPLY, LISTEN, CONNECT, FRAME, ERR.
@@ -64,10 +66,11 @@ static class Program
     }
 }
 
-/// <summary>What the three stand-ins share: the lock, the port, the clock and the one-reply-per-connection server.</summary>
+/// <summary>What the three stand-ins share: the lock, the address, the port, the clock and the one-reply-per-connection server.</summary>
 abstract class Device
 {
     public readonly object Gate = new object();
+    public string Ip = "127.0.0.1";               // the device's own address; loopback only
     public int Port;
     public double ClockOffset;                     // seconds; the device clock is the PC clock plus this
     protected bool Started;                         // false while the command line is read: no records yet
@@ -78,6 +81,7 @@ abstract class Device
     {
         switch (key)
         {
+            case "ip": if (!U.IsLoopback(val)) throw U.Bad("want a loopback address 127.x.x.x: '" + val + "'"); Ip = val; U.Log("SET ip " + Ip); return true;
             case "port": Port = U.Int(val, 1, 65535); U.Log("SET port " + Port); return true;
             case "clock-offset": ClockOffset = U.Num(val); U.Log("SET clock " + Clock.ToString("dd.MM.yyyy HH:mm:ss")); return true;
             case "show": U.Log("SHOW " + U.Esc(Status())); return true;
@@ -91,19 +95,20 @@ abstract class Device
 
     public virtual void Start() { Started = true; new Thread(Serve) { IsBackground = true }.Start(); }
 
-    /// <summary>Listens on 127.0.0.1:Port; each connection: read the request, write one reply, close.
+    /// <summary>Listens on Ip:Port; each connection: read the request, write one reply, close.
     /// A client that sends nothing for 500 ms (or half-closes) gets the plain-poll reply.
-    /// When a command moves the port, the listener moves with it.</summary>
+    /// When a command moves the port or the (loopback) IP, the listener moves with it.</summary>
     void Serve()
     {
         while (true)
         {
             int port = Port;
-            var l = new TcpListener(IPAddress.Loopback, port);
+            string ip = Ip;
+            var l = new TcpListener(IPAddress.Parse(ip), port);
             try { l.Start(); }
-            catch (SocketException e) { U.Log("ERR listen 127.0.0.1:" + port + " " + e.Message); Thread.Sleep(2000); continue; }
-            U.Log("LISTEN 127.0.0.1:" + port);
-            while (Port == port)
+            catch (SocketException e) { U.Log("ERR listen " + ip + ":" + port + " " + e.Message); Thread.Sleep(2000); continue; }
+            U.Log("LISTEN " + ip + ":" + port);
+            while (Port == port && Ip == ip)
             {
                 if (!l.Pending()) { Thread.Sleep(20); continue; }
                 using (var c = l.AcceptTcpClient())
@@ -191,6 +196,7 @@ static class U
         foreach (string x in p) { int i; if (x.Length == 0 || x.Length > 3 || !int.TryParse(x, NumberStyles.None, Inv, out i) || i > 255) return false; }
         return true;
     }
+    public static bool IsLoopback(string s) { return IsIp(s) && s.StartsWith("127."); }
     public static bool Match(string s, string re) { return s != null && Regex.IsMatch(s, re); }
 
     /// <summary>Decodes a request as the device does (UTF-8); ok=false if some bytes were not UTF-8.</summary>

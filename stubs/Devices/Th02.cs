@@ -1,16 +1,19 @@
 // A stand-in for the TH-02 device, built from the program's own code (Form1.3.cs ListenTh02 / TH02_Come,
 // Form1.12.cs button6_Click, Form1.14.cs button31 / checkBox21 / checkBox22).
-// The TH-02 connects to the program's TcpListener (--connect host:port), sends a frame every
+// The TH-02 connects to the program's TcpListener (--connect host:port) from its own loopback address
+// (--ip, default 127.0.0.1: the program tells TH-02s apart by it), sends a frame every
 // --interval seconds and reads the program's answer after each one; it reconnects when dropped.
 //   Frame:   UTF-8, fields separated by CR, with a trailing CR (Frame below).
 //   Answers (ASCII, as the program writes them): "CHPS:" + 4 digits; "TPHU:" + 12 chars (low temp 4,
 //            high temp 4 — eight spaces for none —, low hum 2, high hum 2 — "FFFF" for none);
-//            "IPREC:" + 12 IP digits + 2 raw port bytes (high, low); "MACRC:" + 6 raw bytes;
+//            "IPREC:" + 12 IP digits + 2 raw port bytes (high, low; a loopback IP becomes --ip);
+//            "MACRC:" + 6 raw bytes;
 //            "PCALR" (arm/disarm); "BUZZR:0|1" (keypad sound); "FORCE:0|1" (arm with open zones).
-// Options / stdin: connect host:port, interval S, temp 23,5, hum 40, temp-limits 10,0/30,0|none,
+// Options / stdin: ip 127.0.0.4, connect host:port, interval S, temp 23,5, hum 40, temp-limits 10,0/30,0|none,
 //   hum-limits 30/70|none, zones 04040404, power 0|1, mac 001A2B3C4D60, password 1234, show.
 using System;
 using System.IO;
+using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -45,6 +48,7 @@ class Th02 : Device
             case "mac": if (!U.Match(val, "^[0-9A-Fa-f]{12}$")) throw U.Bad("want 12 hex digits"); mac = val.ToUpperInvariant(); break;
             case "password": if (!U.Match(val, @"^\d{4}$")) throw U.Bad("want 4 digits"); password = val; break;
             case "port": return false;   // use connect
+            case "ip": base.Set(key, val); ip = val; reconnect = true; return true;
             default: return base.Set(key, val);
         }
         U.Log("SET " + key + " " + val);
@@ -85,14 +89,14 @@ class Th02 : Device
         var buf = new byte[1024];
         while (true)
         {
-            string h; int p;
-            lock (Gate) { h = host; p = Port; reconnect = false; }
+            string h, from; int p;
+            lock (Gate) { h = host; p = Port; from = Ip; reconnect = false; }
             try
             {
-                using (var c = new TcpClient())
+                using (var c = new TcpClient(new IPEndPoint(IPAddress.Parse(from), 0)))
                 {
                     c.Connect(h, p);
-                    U.Log("CONNECT " + h + ":" + p);
+                    U.Log("CONNECT " + h + ":" + p + " from " + from);
                     Socket sk = c.Client;
                     while (!reconnect)
                     {
@@ -175,6 +179,7 @@ class Th02 : Device
             int port = b[off + 18] * 256 + b[off + 19];
             if (!U.IsIp(newIp) || port == 0) return "bad IP or port";
             ip = newIp; Port = port; reconnect = true;
+            if (U.IsLoopback(ip)) Ip = ip;
             U.Log("SET ip-port " + ip + " " + port + " (reconnecting to " + host + ":" + port + ")");
             return null;
         }

@@ -1,16 +1,17 @@
 // A stand-in for the TH-03 (TH-03ETH) device, built from the program's own parser (Form1.5.cs
 // WriteDataResultTH03ETH) and command builders (Form1.2.cs, Form1.5.cs:985-996, Form1.14.cs).
-// Listens on 127.0.0.1:<port>; each poll is one TCP connection: request, one reply, close.
+// Listens on <ip>:<port>, ip a loopback address; each poll is one TCP connection: request, one reply, close.
 //   Request: nothing (or anything without STX) = plain poll; command = STX code [CR payload] ETX.
-//   Reply:   UTF-8, one line: fields separated by CR, ended by LF (Frame below);
+//   Reply:   UTF-8, one line: fields separated by CR, ended by LF (Frame below); memory records
+//            (fields 34 on) go out in one poll reply each: those made later, in the next one;
 //            a command gets "M\rİşlem Onaylandı &#10003;\n" or "M\rHatalı İşlem &#10007;\n".
 // Commands: R0 arm/disarm, R3 MAC (XX-XX-XX-XX-XX-XX), R5 clock (dd.MM.yyyy HH:mm:ss), R7 master
-//   password (4 digits), R8 IP, R9 port (4 digits), EA 0|1, EB 0|1, and the channel limits
-//   H1-H3 "low/high" humidity (the payload SetHumValue builds) and T1-T3 "low/high" temperature;
+//   password (4 digits), R8 IP (a loopback one moves the listener), R9 port (4 digits), EA 0|1, EB 0|1,
+//   and the channel limits H1-H3 "low/high" humidity (the payload SetHumValue builds) and T1-T3 "low/high" temperature;
 //   an empty H/T payload clears the limits. The H/T codes are this stand-in's choice: the program's
 //   callers of SetHumValue (textBox47/50/51 handlers) are missing, so it never says which code it uses.
-// Options / stdin: port N, clock-offset S, ch1..ch3 21,0/40|none, ch1-temp-limits 10,0/30,0|none,
-//   ch1-hum-limits 30/70|none (ch2-, ch3- likewise), zones 04040404, power 0|1, iface 0|1|2,
+// Options / stdin: ip 127.0.0.3 (default 127.0.0.1), port N, clock-offset S, ch1..ch3 21,0/40|none,
+//   ch1-temp-limits 10,0/30,0|none, ch1-hum-limits 30/70|none (ch2-, ch3- likewise), zones 04040404, power 0|1, iface 0|1|2,
 //   mac 00-1A-2B-3C-4D-5F, password 1234, ea 0|1, eb 0|1, show.
 using System;
 using System.Collections.Generic;
@@ -25,7 +26,7 @@ class Th03 : Device
     DateTime armingUntil;
     string lastAlarms = "000";
     int recCount;
-    readonly List<string> recs = new List<string>();
+    readonly List<string> recs = new List<string>();   // not yet reported
 
     public Th03()
     {
@@ -36,7 +37,7 @@ class Th03 : Device
 
     public override void Start()
     {
-        // Four records from the start-up readings: the program's periodic record reads up to field 37.
+        // Four records from the start-up readings, reported with the first poll.
         for (int m = 60; m > 0; m -= 15) Record(Clock.AddMinutes(-m));
         lastAlarms = Alarms();
         base.Start();
@@ -71,6 +72,7 @@ class Th03 : Device
             case "password": if (!U.Match(val, @"^\d{4}$")) throw U.Bad("want 4 digits"); password = val; break;
             case "ea": ea = U.Bit(val) ? "1" : "0"; break;
             case "eb": eb = U.Bit(val) ? "1" : "0"; break;
+            case "ip": base.Set(key, val); ip = val; return true;
             default: return base.Set(key, val);
         }
         U.Log("SET " + key + " " + val);
@@ -162,7 +164,9 @@ class Th03 : Device
         if (s < 0)
         {
             U.Log(req.Length == 0 ? "REQ poll" : "REQ poll " + U.Esc(t));
-            return U.Out(Status());
+            string st = Status();
+            recs.Clear();                       // a record is reported once
+            return U.Out(st);
         }
         U.Log("CMD " + U.Esc(t));
         if (!utf8) U.Log("WARN request is not valid UTF-8");
@@ -203,7 +207,9 @@ class Th03 : Device
                 password = v; U.Log("SET password " + v); return null;
             case "R8":
                 if (!U.IsIp(v)) return "bad IP '" + v + "'";
-                ip = v; U.Log("SET ip " + v + " (still listening on 127.0.0.1)"); return null;
+                ip = v;
+                if (U.IsLoopback(v)) Ip = v;
+                U.Log("SET ip " + v + " (listening on " + Ip + ")"); return null;
             case "R9":
                 if (!U.Match(v, @"^\d{4}$") || v == "0000") return "port must be 4 digits: '" + v + "'";
                 Port = int.Parse(v); U.Log("SET port " + Port); return null;

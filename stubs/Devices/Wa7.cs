@@ -1,13 +1,15 @@
 // A stand-in for the WA-7 device, built from the program's own parser (Form1.7.cs WriteDataResultWA7,
 // Form1.13.cs timer1_Tick) and command builders (Form1.10/11/12/13.cs).
-// Listens on 127.0.0.1:<port>; each poll is one TCP connection: request, one reply, close.
+// Listens on <ip>:<port>, ip a loopback address; each poll is one TCP connection: request, one reply, close.
 //   Request: nothing (or anything not starting GS=/MS=/OC=/SM=/MF=) = plain poll.
 //            Commands: fields separated by 'þ' = bytes C3 BE (the program's iso-8859-9 string "Ã¾"
 //            sent byte for byte), ending in "þ0".
 //   Reply:   UTF-8, 77 'þ'-separated fields (Frame below); field 46 = "1" confirmed / "2" rejected
 //            for a command, "0" for a plain poll. SM= gets "X" + (date þ text þ)* instead.
 // Options / stdin: port N, clock-offset S, temp 23,5|none, hum 45, temp-limits 10,0/30,0|none,
-//   hum-limits 30/70|none, ip A.B.C.D, mac 00:1A:2B:3C:4D:5E, in1 0|1, in2 0|1, show.
+//   hum-limits 30/70|none, ip 127.0.0.2 (listen address and the IP in field 34; default 127.0.0.1),
+//   mac 00:1A:2B:3C:4D:5E, in1 0|1, in2 0|1, show.
+// GS=b sets field 34 and the port; the listener moves with them (to a non-loopback IP: port only).
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -58,7 +60,7 @@ class Wa7 : Device
             case "hum": hum = U.Num(val); U.Log("SET hum " + U.F0(hum)); break;
             case "temp-limits": SetLimits(28, U.Range(val, -40, 125), U.F1, "temp-limits"); break;
             case "hum-limits": SetLimits(31, U.Range(val, 0, 100), U.F0, "hum-limits"); break;
-            case "ip": if (!U.IsIp(val)) throw U.Bad("bad IP"); F[34] = val; U.Log("SET ip " + val); break;
+            case "ip": base.Set(key, val); F[34] = val; break;
             case "mac": F[36] = Mac(val); U.Log("SET mac " + F[36]); break;
             case "in1": in1 = U.Bit(val); U.Log("SET in1 " + (in1 ? 1 : 0)); break;
             case "in2": in2 = U.Bit(val); U.Log("SET in2 " + (in2 ? 1 : 0)); break;
@@ -195,7 +197,8 @@ class Wa7 : Device
                 if (b.Length != 4) throw U.Bad("port must have 4 digits: '" + b + "'");
                 int port = U.Int(b, 1, 9999);
                 F[34] = a; Port = port;
-                U.Log("SET ip-port " + a + " " + b + " (still listening on 127.0.0.1, now port " + port + ")");
+                if (U.IsLoopback(a)) Ip = a;
+                U.Log("SET ip-port " + a + " " + b + " (listening on " + Ip + ":" + port + ")");
                 break;
             case "c": F[36] = Mac(a); U.Log("SET mac " + F[36]); break;
             case "d":

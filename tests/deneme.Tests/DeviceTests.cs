@@ -13,7 +13,7 @@ using Xunit;
 
 namespace deneme.Tests
 {
-    /// <summary>A device stand-in (stubs/Devices) run as a child process on a free 4-digit port of 127.0.0.1.</summary>
+    /// <summary>A device stand-in (stubs/Devices) run as a child process on a free 4-digit port of 127.0.0.1 (or of the "--ip" in args).</summary>
     sealed class Stub : IDisposable
     {
         readonly Process p;
@@ -127,9 +127,9 @@ namespace deneme.Tests
         [Fact]
         public void Th03PanelShowsTheSelectedDeviceWithSignedReadingsAndItsAlarm()
         {
-            using (var a = new Stub("th03", "--ch1 21,0/40 --ch2 -5,0/40 --ch2-temp-limits 0,0/10,0 --ch3 none"))
-            using (var b = new Stub("th03", "--ch1 25,5/50"))
-            using (var form = Start(("Soğuk Oda", "127.0.0.1", a.Port, "TH-03 Serisi"), ("Depo", "127.0.0.1", b.Port, "TH-03 Serisi")))
+            using (var a = new Stub("th03", "--ip 127.0.0.2 --ch1 21,0/40 --ch2 -5,0/40 --ch2-temp-limits 0,0/10,0 --ch3 none"))
+            using (var b = new Stub("th03", "--ip 127.0.0.3 --ch1 25,5/50"))
+            using (var form = Start(("Soğuk Oda", "127.0.0.2", a.Port, "TH-03 Serisi"), ("Depo", "127.0.0.3", b.Port, "TH-03 Serisi")))
             {
                 form.Get<DataGridView>("dataGridView1").CurrentCell = Row(form, 0).Cells[0];
                 Assert.True(TestProgram.Pump(() => (string)Row(form, 1).Cells[5].Value == "1"));
@@ -155,7 +155,8 @@ namespace deneme.Tests
                 Assert.True(TestProgram.Pump(() => th03.Count("SET clock") == 2));   // accepted (the first is the start-up offset)
                 int stored = Events(form, "Cihaz Hafızası").Count;
                 Assert.Equal(8, stored);                                              // four records, two channels with a sensor
-                Assert.True(form.Get<DataGridView>("dataGridView4").Rows.Count >= 4);
+                var list = form.Get<DataGridView>("dataGridView4");
+                Assert.Equal(4, list.Rows.Count);
                 form.Set("Minutes", -1);
                 FormAccess.Click(form, "timer6_Tick");
                 Assert.True(TestProgram.Pump(() => Events(form, "Periyodik Kontrol").Count == 2));
@@ -164,6 +165,7 @@ namespace deneme.Tests
                     new[] { "EventTemp", "EventHum", "EventTempMem", "EventHumMem", "EventChannel" }.Select(c => rec[0][c]));
                 Assert.Equal(new object[] { "-5,0 ºC", "Kapı" }, new object[] { rec[1]["EventTemp"], rec[1]["EventChannel"] });
                 NextReply(form, 0);
+                Assert.Equal(4, list.Rows.Count);                                    // each record is reported once
                 Assert.Equal(stored, Events(form, "Cihaz Hafızası").Count);
                 Assert.Equal(2, Events(form, "Periyodik Kontrol").Count);             // once per minute
                 form.Close();
