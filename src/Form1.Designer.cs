@@ -1167,7 +1167,7 @@ namespace deneme
             this.label147H.Name = "label147H";
             this.label147H.AutoSize = false;
             this.label147H.BorderStyle = BorderStyle.FixedSingle;
-            this.dataGridView6.Location = new Point(8, 8);
+            this.dataGridView6.Location = new Point(8, 130);
             this.dataGridView6.Size = new Size(300, 600);
             this.dataGridView6.Name = "dataGridView6";
             this.dataGridView6.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Cihaz Adı", Name = "dataGridView6Col0" });
@@ -1262,9 +1262,9 @@ namespace deneme
             this.dataGridView5.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "Alarm Sesi", Name = "dataGridView5Col4" });
             this.dataGridView5.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "Bölge Sesi", Name = "dataGridView5Col5" });
             this.dataGridView5.Columns.Add(new DataGridViewCheckBoxColumn { HeaderText = "Elektrik Sesi", Name = "dataGridView5Col6" });
-            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Alarm Ses Dosyası", Name = "dataGridView5Col7" });
-            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Bölge Ses Dosyası", Name = "dataGridView5Col8" });
-            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Elektrik Ses Dosyası", Name = "dataGridView5Col9" });
+            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Alarm Ses Dosyası", Name = "dataGridView5Col7", Width = 7 });
+            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Bölge Ses Dosyası", Name = "dataGridView5Col8", Width = 8 });
+            this.dataGridView5.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Elektrik Ses Dosyası", Name = "dataGridView5Col9", Width = 8 });
             this.dataGridView5.Columns.Add(new DataGridViewButtonColumn { HeaderText = "Yedekle", Name = "dataGridView5Col10" });
             this.dataGridView5.Columns.Add(new DataGridViewButtonColumn { HeaderText = "Geri Yükle", Name = "dataGridView5Col11" });
             this.dataGridView5.Columns.Add(new DataGridViewButtonColumn { HeaderText = "Kaldır", Name = "dataGridView5Col12" });
@@ -2470,7 +2470,7 @@ namespace deneme
             this.comboBox26.Size = new Size(110, 24);
             this.comboBox26.Name = "comboBox26";
             this.comboBox26.DropDownStyle = ComboBoxStyle.DropDownList;
-            this.checkBox17.Location = new Point(244, 22);
+            this.checkBox17.Location = new Point(8, 52);
             this.checkBox17.Size = new Size(110, 22);
             this.checkBox17.Name = "checkBox17";
             this.checkBox17.Text = "Başlangıç";
