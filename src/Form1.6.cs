@@ -393,28 +393,34 @@ namespace deneme
                             SmsCommand = "Send";
                             SendSmsServer();
 
-                            SqlConnection db = new SqlConnection(ConnectionStr);
-                            string InsertCommand = "Insert Into SentMailSms (MailDeviceIP,MailDeviceName,MailDeviceCh,MailSubject,MailBody,MailAddress,MailSms,MailDate,SentOrNot) values (@MailDeviceIP,@MailDeviceName,@MailDeviceCh,@MailSubject,@MailBody,@MailAddress,@MailSms,@MailDate,@SentOrNot)";
-                            SqlCommand cmd = new SqlCommand(InsertCommand, db);
-                            cmd.Parameters.Add("@MailDeviceIP", SqlDbType.NVarChar).Value = MailDeviceIP;
-                            cmd.Parameters.Add("@MailDeviceName", SqlDbType.NVarChar).Value = MailDeviceName;
-                            cmd.Parameters.Add("@MailDeviceCh", SqlDbType.NVarChar).Value = MailDeviceCh;
-                            cmd.Parameters.Add("@MailSubject", SqlDbType.NVarChar).Value = Prm[6] + " " + Convert.ToString(dt1);
-                            cmd.Parameters.Add("@MailBody", SqlDbType.NVarChar).Value = SmsText;
-                            cmd.Parameters.Add("@MailAddress", SqlDbType.NVarChar).Value = SmsGsm;
-                            cmd.Parameters.Add("@MailSms", SqlDbType.Bit).Value = true;
-                            cmd.Parameters.Add("@MailDate", SqlDbType.DateTime).Value = System.DateTime.Now;
-                            cmd.Parameters.Add("@SentOrNot", SqlDbType.Bit).Value = SmsSendOkay;
-                            db.Open();
-                            cmd.ExecuteNonQuery();
-                            db.Close();
-                            db.Dispose();
-                            cmd.Dispose();
-                            SqlConnection.ClearAllPools();
+                            InsertSentMailSms(MailDeviceIP, MailDeviceName, MailDeviceCh, Prm[6] + " " + Convert.ToString(dt1), SmsText, SmsGsm, true, SmsSendOkay);
                         }
                     }
                 }
             }
+        }
+
+        // Logs one mail (MailSms false) or Sms (MailSms true) in SentMailSms.
+        private void InsertSentMailSms(object MailDeviceIP, object MailDeviceName, object MailDeviceCh, object MailSubject, object MailBody, object MailAddress, bool MailSms, bool SentOrNot)
+        {
+            SqlConnection db = new SqlConnection(ConnectionStr);
+            string InsertCommand = "Insert Into SentMailSms (MailDeviceIP,MailDeviceName,MailDeviceCh,MailSubject,MailBody,MailAddress,MailSms,MailDate,SentOrNot) values (@MailDeviceIP,@MailDeviceName,@MailDeviceCh,@MailSubject,@MailBody,@MailAddress,@MailSms,@MailDate,@SentOrNot)";
+            SqlCommand cmd = new SqlCommand(InsertCommand, db);
+            cmd.Parameters.Add("@MailDeviceIP", SqlDbType.NVarChar).Value = MailDeviceIP;
+            cmd.Parameters.Add("@MailDeviceName", SqlDbType.NVarChar).Value = MailDeviceName;
+            cmd.Parameters.Add("@MailDeviceCh", SqlDbType.NVarChar).Value = MailDeviceCh;
+            cmd.Parameters.Add("@MailSubject", SqlDbType.NVarChar).Value = MailSubject;
+            cmd.Parameters.Add("@MailBody", SqlDbType.NVarChar).Value = MailBody;
+            cmd.Parameters.Add("@MailAddress", SqlDbType.NVarChar).Value = MailAddress;
+            cmd.Parameters.Add("@MailSms", SqlDbType.Bit).Value = MailSms;
+            cmd.Parameters.Add("@MailDate", SqlDbType.DateTime).Value = System.DateTime.Now;
+            cmd.Parameters.Add("@SentOrNot", SqlDbType.Bit).Value = SentOrNot;
+            db.Open();
+            cmd.ExecuteNonQuery();
+            db.Close();
+            db.Dispose();
+            cmd.Dispose();
+            SqlConnection.ClearAllPools();
         }
 
         private void button23_Click(object sender, EventArgs e)
@@ -644,24 +650,7 @@ namespace deneme
                         MailSendOkay = false;
                         MailSendError = false;
 
-                        SqlConnection db = new SqlConnection(ConnectionStr);
-                        string InsertCommand = "Insert Into SentMailSms (MailDeviceIP,MailDeviceName,MailDeviceCh,MailSubject,MailBody,MailAddress,MailSms,MailDate,SentOrNot) values (@MailDeviceIP,@MailDeviceName,@MailDeviceCh,@MailSubject,@MailBody,@MailAddress,@MailSms,@MailDate,@SentOrNot)";
-                        SqlCommand cmd = new SqlCommand(InsertCommand, db);
-                        cmd.Parameters.Add("@MailDeviceIP", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[4].Value;
-                        cmd.Parameters.Add("@MailDeviceName", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[3].Value;
-                        cmd.Parameters.Add("@MailDeviceCh", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[5].Value;
-                        cmd.Parameters.Add("@MailSubject", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[2].Value;
-                        cmd.Parameters.Add("@MailBody", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[1].Value;
-                        cmd.Parameters.Add("@MailAddress", SqlDbType.NVarChar).Value = DgMail.Rows[0].Cells[0].Value;
-                        cmd.Parameters.Add("@MailSms", SqlDbType.Bit).Value = false;
-                        cmd.Parameters.Add("@MailDate", SqlDbType.DateTime).Value = System.DateTime.Now;
-                        cmd.Parameters.Add("@SentOrNot", SqlDbType.Bit).Value = sentOrNOt;
-                        db.Open();
-                        cmd.ExecuteNonQuery();
-                        db.Close();
-                        db.Dispose();
-                        cmd.Dispose();
-                        SqlConnection.ClearAllPools();
+                        InsertSentMailSms(DgMail.Rows[0].Cells[4].Value, DgMail.Rows[0].Cells[3].Value, DgMail.Rows[0].Cells[5].Value, DgMail.Rows[0].Cells[2].Value, DgMail.Rows[0].Cells[1].Value, DgMail.Rows[0].Cells[0].Value, false, sentOrNOt);
                         // The row is removed only after it has been logged. Failed mails are
                         // logged with SentOrNot false and are not retried.
                         DgMail.Rows.Remove(DgMail.Rows[0]);
