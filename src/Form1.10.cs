@@ -453,9 +453,9 @@ namespace deneme
             Point pos = Cursor.Position;
             int x =pos.X;
             int y = pos.Y;
-            // On a tick where the cursor's X or Y is the same as at the last check, the open page
-            // is closed. Otherwise the new position is saved for the next tick.
-            if ((mouse_poz.X == pos.X) | (mouse_poz.Y == pos.Y))
+            // On a tick where the cursor's X and Y are both the same as at the last check, the open
+            // page is closed. Otherwise the new position is saved for the next tick.
+            if ((mouse_poz.X == pos.X) & (mouse_poz.Y == pos.Y))
             {
                 // The timer is stopped first so that the page is closed only once.
                 timer2.Enabled = false;

@@ -197,10 +197,9 @@ namespace deneme
                 CommandDevice += NewT;
 
                 CommandDevice += " ";
-                // ToLongTimeString follows the current culture of the machine, so the time text
-                // depends on regional settings. An invariant culture gives something like
-                // "14:07:09".
-                NewT = Convert.ToString(NewDate.ToLongTimeString());
+                // The time is always sent in the 24-hour form, such as "14:07:09", whatever the
+                // machine's regional settings.
+                NewT = NewDate.ToString("HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
                 CommandDevice += NewT;
 
                 CommandDevice += touni.GetString(new byte[] { 195 }) + touni.GetString(new byte[] { 190 });
@@ -274,6 +273,7 @@ namespace deneme
                 // The permission payload is whatever AutorizedValue holds when the button is
                 // clicked. A null value adds nothing to the string.
                 CommandDevice += AutorizedValue;
+                CommandDevice += touni.GetString(new byte[] { 195 }) + touni.GetString(new byte[] { 190 });
                 CommandDevice += touni.GetString(new byte[] { 195 }) + touni.GetString(new byte[] { 190 });
                 CommandDevice += 0;
 

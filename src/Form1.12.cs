@@ -229,9 +229,8 @@ namespace deneme
                     }
                     if (groupBox22.BackColor == Color.LightGreen)
                     {
-                        // The port check below requires exactly 4 characters, so ports under 1000
-                        // cannot be entered. A non-numeric value or one above 65535 throws in
-                        // Convert.ToUInt16.
+                        // The port check below requires exactly 4 digits, so ports under 1000
+                        // cannot be entered.
                         bool ipaccept = CheckIPValid(textBox76.Text);
                         if (!ipaccept)
                         {
@@ -239,7 +238,7 @@ namespace deneme
                          MessageBoxButtons.OK, MessageBoxIcon.Error);
                             return;
                         }
-                        if (textBox77.Text.Length != 4)
+                        if (textBox77.Text.Length != 4 | !ushort.TryParse(textBox77.Text, out ushort _))
                         {
                             MessageBox.Show("4 Haneli Port Numarası Giriniz !", "Isı Nem Takip Sistemi",
                              MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -512,8 +511,8 @@ namespace deneme
                             }
 
                             string z3 = Convert.ToString(textBox65.Text);
-                            // Only one leading zero is added. "5" becomes "05", but a 3-digit
-                            // value such as "100" stays 3 characters and lengthens the string.
+                            // Only one leading zero is added: "5" becomes "05". A value that is
+                            // still not 2 characters, such as "100", is refused below.
                             if (z3.Length != 2)
                             {
                                 z3 = "0" + z3;
@@ -537,9 +536,9 @@ namespace deneme
                                 z4 = "0" + z4;
                             }
 
-                            // Humidity low must be strictly below high. No range check is made
-                            // here, unlike temperature.
-                            if (t00 >= t44)
+                            // Humidity low must be strictly below high, and each must fit its
+                            // 2 characters.
+                            if (t00 >= t44 | z3.Length != 2 | z4.Length != 2)
                             {
                                 System.Windows.Forms.MessageBox.Show("Yanlış Nem Değeri !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);

@@ -545,11 +545,9 @@ namespace deneme
                                             SqlCommand KomutNesnesi = new SqlCommand(UpdateData, con);
                                             KomutNesnesi.Parameters.Add("@DeviceIp", SqlDbType.NVarChar).Value = textBox18.Text;
                                             KomutNesnesi.Parameters.Add("@DevicePort", SqlDbType.NVarChar).Value = textBox17.Text;
-                                            // The old IP comes from CurrentRow, not WhichRow. This
-                                            // relies on the selected row being the one the command
-                                            // was sent to, which the CommandDevice branch above
-                                            // makes sure of.
-                                            KomutNesnesi.Parameters.Add("@DeviceIpOld", SqlDbType.NVarChar).Value = dataGridView1.CurrentRow.Cells[1].Value;
+                                            // The old IP comes from WhichRow, the row the command
+                                            // was sent to, even if another row is selected now.
+                                            KomutNesnesi.Parameters.Add("@DeviceIpOld", SqlDbType.NVarChar).Value = dataGridView1.Rows[WhichRow].Cells[1].Value;
                                             con.Open();
                                             KomutNesnesi.ExecuteNonQuery();
                                             con.Close();
@@ -557,8 +555,8 @@ namespace deneme
                                             KomutNesnesi.Dispose();
                                             SqlConnection.ClearAllPools();
 
-                                            dataGridView1.CurrentRow.Cells[1].Value = textBox18.Text;
-                                            dataGridView1.CurrentRow.Cells[9].Value = textBox17.Text;
+                                            dataGridView1.Rows[WhichRow].Cells[1].Value = textBox18.Text;
+                                            dataGridView1.Rows[WhichRow].Cells[9].Value = textBox17.Text;
                                         }
 
                                     }                                    

@@ -251,13 +251,12 @@ namespace deneme
             {
                 if (checkBox1.Checked == false) { return; }
 
-                // Only the IP text is checked here; if the check fails, focus moves to textBox18,
-                // not to the box being validated.
+                // Only the IP text is checked here; if the check fails, focus moves back to it.
                 var mycheck = CheckIPValid(textBox49.Text);
                 if (mycheck == false)
                 {
                     MessageBox.Show("Geçersiz IP Numarası !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    textBox18.Select();
+                    textBox49.Select();
                     return;
                 }
 

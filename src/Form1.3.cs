@@ -30,6 +30,8 @@ namespace deneme
         {
             string[] Msg1 = msg.Split((char)2);
             string[] Msg = Msg1[0].Split((char)13);
+            // A read that holds only part of a frame is skipped; a whole frame has 24 fields.
+            if (Msg.Length < 24) return;
             int intValue = Convert.ToInt32(Msg[3].Substring(0, 3));
             string TempValue = intValue.ToString() + "," + Msg[3].Substring(3, 1);
             string HumValue = Msg[4];
@@ -543,7 +545,7 @@ namespace deneme
             string TempNewPort = Msg[4];
             while (true)
             {
-                if (TempNewPort.Length == 4)
+                if (TempNewPort.Length >= 4)
                 {
                     break;
                 }
@@ -664,7 +666,7 @@ namespace deneme
                 string Port = ((IPEndPoint)client[Socket_Number].Client.LocalEndPoint).Port.ToString();
                 while (true)
                 {
-                    if (Port.Length == 4)
+                    if (Port.Length >= 4)
                     {
                         break;
                     }
@@ -684,6 +686,8 @@ namespace deneme
                     string received_Data_String = System.Text.Encoding.UTF8.GetString(received_Data, 0, int_albinoleffin);
                     this.BeginInvoke(new StringSubPointer(TH02_Come), new object[] { received_Data_String + (char)2 + Port });
 
+                    // The grid belongs to the UI thread, so the row's pending command is taken there.
+                    this.Invoke((MethodInvoker)delegate {
                     for (int i = 0; i < dataGridView1.Rows.Count; i++)
                     {
                         string DevicePort = Convert.ToString(dataGridView1.Rows[i].Cells[9].Value);
@@ -743,6 +747,7 @@ namespace deneme
                             break;
                         }
                     }
+                    });
                     byte[] send_Date = System.Text.Encoding.ASCII.GetBytes(DeviceDate);
                     if (Time_Send == true)
                     {

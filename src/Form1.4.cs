@@ -235,10 +235,9 @@ namespace deneme
 
 			label142.Text = "";
 			
-			// Integer division runs first, so the width is cut to whole hundreds before scaling. A
-			// 750-pixel grid gives 7 * 12.8 = 89.6, cast to 89 for each of the six columns. Any
-			// grid narrower than 100 pixels gives columns of width 0.
-			float Width = (dataGridView4.Width / 100) * 12.8f;
+			// Each of the six columns gets 12.8 % of the grid width. A 750-pixel grid gives
+			// 7.5 * 12.8 = 96, for each of the six columns.
+			float Width = (dataGridView4.Width / 100f) * 12.8f;
 			dataGridView4.Columns[0].Width = (int)Width;
 			dataGridView4.Columns[1].Width = (int)Width;
 			dataGridView4.Columns[2].Width = (int)Width;

@@ -959,10 +959,10 @@ namespace deneme
 
                 if (autoTimeSet)
                 {
-                    // Only a device clock behind the PC counts as drift. A device ahead gives a
-                    // negative span and is never corrected. Seconds never exceed 59, so that check
-                    // never fires, and the threshold is effectively one whole minute.
-                    TimeSpan xtimespan = DateTime.Now - dateTHdevice;
+                    // A device clock behind or ahead of the PC counts as drift. Seconds never
+                    // exceed 59, so that check never fires, and the threshold is effectively one
+                    // whole minute.
+                    TimeSpan xtimespan = (DateTime.Now - dateTHdevice).Duration();
                     bool changeTH3Time = false;
                     if (xtimespan.Hours > 0)
                     {
@@ -1142,6 +1142,10 @@ namespace deneme
                             {
                                 label133.Text = "Bilgisayar";
                             }
+                        }
+                        else
+                        {
+                            label133.Text = "";
                         }
 
                         if (rr1_2 == "1")

@@ -20,19 +20,22 @@ namespace deneme
     {
         /// <summary>
         /// Runs on a worker thread and talks to the form only through the flags below. The timer
-        /// reads them on the UI thread.
+        /// reads them on the UI thread, and the account boxes are read there too.
         /// </summary>
         private void SendMailServer()
         {
             try
             {
+                string Sender = "", Host = "", SmtpPort = "", Password = "", SenderName = "";
+                bool Ssl = false;
+                Invoke((MethodInvoker)delegate { Sender = textBox53.Text; Host = textBox54.Text; SmtpPort = textBox55.Text; Password = textBox56.Text; SenderName = textBox57.Text; Ssl = checkBox16.Checked; });
                 // A port that is not numeric or does not fit a short throws here. It lands in the
                 // catch and is logged as a failed send.
-                SmtpClient smtpClient = new SmtpClient(textBox54.Text, Convert.ToInt16(textBox55.Text));
+                SmtpClient smtpClient = new SmtpClient(Host, Convert.ToInt16(SmtpPort));
                 smtpClient.UseDefaultCredentials = false;
-                NetworkCredential basicCredential = new NetworkCredential(textBox53.Text, textBox56.Text);
+                NetworkCredential basicCredential = new NetworkCredential(Sender, Password);
                 smtpClient.Credentials = basicCredential;
-                MailAddress fromAddress = new MailAddress(textBox53.Text, textBox57.Text);
+                MailAddress fromAddress = new MailAddress(Sender, SenderName);
                 MailAddress toAddress = new MailAddress(SendMailAddress, SendMailAddress);
                 MailMessage message = new MailMessage(fromAddress, toAddress);
                 message.Subject = SendMailSunject;
@@ -40,8 +43,10 @@ namespace deneme
                 message.Body = SendMailContent;
                 message.BodyEncoding = Encoding.UTF8;
                 message.IsBodyHtml = true;
-                smtpClient.EnableSsl = checkBox16.Checked;
+                smtpClient.EnableSsl = Ssl;
                 smtpClient.Send(message);
+                message.Dispose();
+                smtpClient.Dispose();
                 // Both paths clear MailSendStart. If a path left it set, the timer would wait
                 // forever and the queue would stop.
                 MailSendOkay = true;
@@ -462,8 +467,9 @@ namespace deneme
                             Writer.Write("password=" + Uri.EscapeDataString(textBox60.Text)); //Telekom bilgileri
                             // The request line is written in pieces. The blank line after Host
                             // ends the headers, and ReadToEnd then waits until the server closes
-                            // the connection.
+                            // the connection, which Connection: close asks it to do.
                             Writer.Write(" HTTP/1.1\r\n");
+                            Writer.Write("Connection: close\r\n");
                             Writer.Write("Host: www.postaguvercini.com\r\n\r\n");
                             Writer.Write(" \r\n");
                             Writer.Flush();
@@ -507,6 +513,7 @@ namespace deneme
                                 Writer.Write("gsm=" + SmsGsm + "&");
                                 Writer.Write("text=" + Uri.EscapeDataString(SmsText));
                                 Writer.Write(" HTTP/1.1\r\n");
+                                Writer.Write("Connection: close\r\n");
                                 Writer.Write("Host: www.postaguvercini.com\r\n\r\n");
                                 Writer.Write(" \r\n");
                                 Writer.Flush();

@@ -71,9 +71,8 @@ namespace deneme
                 splits = splits[0].Split('\r');
                 if (splits.Length > 1)
                 {
-                    // Only pages with fewer than 38 cells are parsed. A page with 1 to 13 cells
-                    // still reaches index 13 and throws.
-                    if (splits.Length < 38) 
+                    // Only pages with 14 to 37 cells are parsed; cell 13 is the last one read.
+                    if (splits.Length > 13 & splits.Length < 38) 
                     {
                         string txt = splits[1];
                         // Strips the degree suffix and decodes the two HTML entities, so the text
@@ -364,10 +363,9 @@ namespace deneme
                             
 
 
-                            // The font size is chosen from the text currently in the label, which
-                            // is the previous reading, before the new text is assigned further
-                            // down.
-                            if (label6.Text.Length > 4)
+                            // The font size is chosen from the new reading, which is assigned
+                            // further down.
+                            if (SplitString[27].Length > 4)
                             {
                                 label6.Font = new System.Drawing.Font("Verdana", 24F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
                                 label2.Font = new System.Drawing.Font("Verdana", 24F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
@@ -605,10 +603,9 @@ namespace deneme
                             textBox18.Text = SplitString[34];
                             textBox17.Text = SplitString[35];
                             textBox19.Text = SplitString[36];
-                            // Built from label15 and label16, which are set only in the checkBox1
-                            // branch above. When that branch is skipped, this uses their previous
-                            // values.
-                            textBox21.Text = label15.Text + " " + label16.Text;
+                            // The device's date and time from field 37, as label15 and label16
+                            // show them above.
+                            textBox21.Text = SplitString[37].Substring(0, 10) + " " + SplitString[37].Substring(14, 8);
                             textBox20.Text = SplitString[38];
 
 

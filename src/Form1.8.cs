@@ -1794,7 +1794,7 @@ namespace deneme
             try
             {
                 Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine;
-                Microsoft.Win32.RegistryKey regSQLServer = regKey.CreateSubKey("Software\\Microsoft");
+                Microsoft.Win32.RegistryKey regSQLServer = regKey.OpenSubKey("Software\\Microsoft");
 
                 string da = regSQLServer.OpenSubKey("Microsoft SQL Server").ToString();
 
@@ -1803,7 +1803,7 @@ namespace deneme
                     da = regSQLServer.OpenSubKey("MSSQL.1").ToString();
                 }
 
-                regSQLServer = regKey.CreateSubKey("Software\\Microsoft\\Microsoft SQL Server");
+                regSQLServer = regKey.OpenSubKey("Software\\Microsoft\\Microsoft SQL Server");
                 try
                 {
                     da = regSQLServer.OpenSubKey("SQLEXPRESS").ToString();

@@ -703,7 +703,8 @@ namespace deneme
                         return false;
 
                     int nIP;
-                    if (!int.TryParse(str, out nIP))
+                    // Digits only: a sign or a space is refused.
+                    if (!int.TryParse(str, System.Globalization.NumberStyles.None, null, out nIP))
                         return false;
                     if (nIP > max)
                         return false;

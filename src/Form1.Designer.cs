@@ -14,6 +14,7 @@ namespace deneme
                 System.Data.SqlClient.SqlCommand sqlcmd = sqlconn.CreateCommand();
                 sqlcmd.CommandText = "ALTER DATABASE EGSTEMPHUM SET AUTO_CLOSE OFF";
                 sqlcmd.ExecuteNonQuery();
+                sqlcmd.Dispose();
                 sqlconn.Close();
             }
         }
@@ -44,14 +45,18 @@ namespace deneme
                     e.Graphics.FillRectangle(foreBrush, bounds);
                     fillBrush2 = new SolidBrush(Color.White);
                     e.Graphics.DrawString(this.tabControl1.TabPages[i].Text, font, fillBrush2, layoutR, stringFormat);
-                    e.Graphics.DrawImage(image, rectangle.X + 3, rectangle.Y + 1);
+                    e.Graphics.DrawImage(image, bounds.X + 3, bounds.Y + 1);
+                    fillBrush2.Dispose();
                 }
                 else
                 {
                     valueBrush = new SolidBrush(Color.DimGray);
                     e.Graphics.DrawString(this.tabControl1.TabPages[i].Text, font, valueBrush, layoutR, stringFormat);
+                    valueBrush.Dispose();
                 }
             }
+            c1.Dispose();
+            foreBrush.Dispose();
         }
         private void pictureBox2_Click(object sender, EventArgs e)
         {

@@ -275,8 +275,8 @@ namespace deneme
         /// </summary>
         private void pictureBox13MouseMove(object sender, MouseEventArgs e)
         {
-            // Assumes a row is current; CurrentRow is null when the grid has no rows or no
-            // selection, so hovering the picture then throws.
+            // CurrentRow is null when the grid has no rows or no selection; there is no tip then.
+            if (dataGridView1.CurrentRow == null) return;
             string tt = Convert.ToString(dataGridView1.CurrentRow.Cells[11].Value);
 
             // Cell 11 packs the zone states as consecutive two-character codes; pictureBox13 reads
@@ -301,6 +301,7 @@ namespace deneme
         }
         private void pictureBox14MouseMove(object sender, MouseEventArgs e)
         {
+            if (dataGridView1.CurrentRow == null) return;
             string tt = Convert.ToString(dataGridView1.CurrentRow.Cells[11].Value);
 
             if (tt != "")
@@ -322,6 +323,7 @@ namespace deneme
 
         private void pictureBox15MouseMove(object sender, MouseEventArgs e)
         {
+            if (dataGridView1.CurrentRow == null) return;
             string tt = Convert.ToString(dataGridView1.CurrentRow.Cells[11].Value);
 
             if (tt != "")
@@ -344,6 +346,7 @@ namespace deneme
 
         private void pictureBox16MouseMove(object sender, MouseEventArgs e)
         {
+            if (dataGridView1.CurrentRow == null) return;
             string tt = Convert.ToString(dataGridView1.CurrentRow.Cells[11].Value);
 
             if (tt != "")
@@ -368,6 +371,7 @@ namespace deneme
         {
             // Cell 12 holds the armed state rather than a zone pair, so it is compared whole
             // instead of sliced.
+            if (dataGridView1.CurrentRow == null) return;
             string tt = Convert.ToString(dataGridView1.CurrentRow.Cells[12].Value);
             if (tt != "")
             {

@@ -95,6 +95,14 @@ namespace deneme.Tests
                 Type(form, "textBox25", "yanlış"); Type(form, "textBox22", "servis@firma.com");
                 Send(form, () => FormAccess.Click(form, "label37_Click"));
                 Assert.True(wa7.Count("SET mail-h servis@firma.com") > 0);
+                Send(form, () => FormAccess.Click(form, "label39_Click"));
+                Assert.Equal(1, wa7.Count("CMD GS=þ0þeþ" + form.Get<string>("AutorizedValue") + "þþ0"));   // two separator pairs before the 0
+                var pos = Cursor.Position;
+                form.Set("mouse_poz", new System.Drawing.Point(pos.X, pos.Y + 1));   // moved along one axis: not idle
+                FormAccess.Click(form, "timer2_Tick");
+                Assert.True(form.Get<bool>("Mainpage"));
+                FormAccess.Click(form, "timer2_Tick");
+                Assert.False(form.Get<bool>("Mainpage"));
                 form.Close();
             }
         }
@@ -202,6 +210,16 @@ namespace deneme.Tests
                 using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button6_Click");
                 Assert.True(TestProgram.Pump(() => th02.Count("SET password 4321") > 0));
                 Assert.Equal(1, th02.Count("CMD"));
+                Edit(form);
+                form.Call("groupBox22_MouseClick", form, Mouse);
+                Type(form, "textBox76", "127.0.0.1"); Type(form, "textBox77", "80a0");
+                using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button6_Click");
+                Assert.Contains("4 Haneli Port Numarası Giriniz !", TestProgram.Dialogs.Last());
+                form.Call("groupBox20_MouseClick", form, Mouse);
+                Type(form, "textBox67", "10,0"); Type(form, "textBox66", "30,0"); Type(form, "textBox65", "40"); Type(form, "textBox64", "100");
+                using (TestProgram.AnswerDialogs(DialogResult.OK)) FormAccess.Click(form, "button6_Click");
+                Assert.Contains("Yanlış Nem Değeri !", TestProgram.Dialogs.Last());
+                Assert.Equal("", Cell(form, 13));
                 form.Close();
             }
         }

@@ -94,6 +94,7 @@ namespace deneme.Tests
                 Assert.True(form.Get<GroupBox>("groupBox2").Visible);
                 Assert.Equal("23,5", Text(form, "label6"));
                 Assert.Equal("45", Text(form, "label2"));
+                form.Call("WriteDataResultWA7", "10.0.0.9", "Depo\rArayüz Yok !\rAlarm\r", "Kapı");   // a short text page from another device is skipped
                 wa7.Dispose();
                 Assert.True(TestProgram.Pump(() => (int)row.Cells[4].Value == 3));    // three failures: still online
                 Assert.Equal("1", row.Cells[5].Value);
@@ -168,6 +169,8 @@ namespace deneme.Tests
                 Assert.Equal(4, list.Rows.Count);                                    // each record is reported once
                 Assert.Equal(stored, Events(form, "Cihaz Hafızası").Count);
                 Assert.Equal(2, Events(form, "Periyodik Kontrol").Count);             // once per minute
+                th03.Type("clock-offset 600");                                        // now ahead of the PC
+                Assert.True(TestProgram.Pump(() => th03.Count("CMD \\x02R5\\r") == 2));
                 form.Close();
             }
         }
@@ -230,6 +233,8 @@ namespace deneme.Tests
                     int frames = th02.Count("FRAME");
                     Assert.True(TestProgram.Pump(() => th02.Count("FRAME") > frames + 5));
                     Assert.Equal(1, th02.Count("CMD PCALR"));                           // not sent again after later frames
+                    form.Call("TH02_Come", "TH-02ETH\r00\r" + (char)2 + th02.Port);          // a read holding part of a frame
+                    Assert.Equal("23,5", Text(form, "label116"));
                 }
                 finally
                 {
