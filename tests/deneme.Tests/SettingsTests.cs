@@ -104,12 +104,21 @@ namespace deneme.Tests
             using (var form = TestProgram.StartFresh())
             {
                 AddDevice(form, "Depo", "127.0.0.1", "5001");
-                AddDevice(form, "Ofis", "127.0.0.2", "5002");
+                AddDevice(form, "Ofis", "127.0.0.2", "5002", "TH-02 Serisi");
                 form.Get<DataGridView>("dataGridView2").CurrentCell = form.Get<DataGridView>("dataGridView2").Rows[0].Cells[0];
                 Press(form, "button5_Click");
                 Assert.Equal("Ofis", TestProgram.Query(form, "Select DeviceName From TempHumDevice").Rows.Cast<System.Data.DataRow>().Single()[0]);
                 Assert.Equal("Ofis", form.Get<DataGridView>("dataGridView1").Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
                 Assert.Equal(0, form.Get<int>("WhichRow"));
+                form.Get<TabControl>("tabControl1").SelectedIndex = 0;
+                form.Call("dataGridView1_SelectedIndexChanged", form, EventArgs.Empty);
+                Assert.True(form.Get<GroupBox>("groupBox19").Visible);
+                Section(form, "dataGridView2_MouseClick");
+                Press(form, "button5_Click");                                        // the last device
+                form.Get<TabControl>("tabControl1").SelectedIndex = 0;
+                Assert.Null(form.Get<DataGridView>("dataGridView1").CurrentRow);
+                Assert.True(form.Get<GroupBox>("groupBox19").Visible);
+                form.Call("pictureBox13MouseMove", form, new MouseEventArgs(MouseButtons.None, 0, 1, 1, 0));   // no row: no tip
                 form.Close();
             }
         }
