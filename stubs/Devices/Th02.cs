@@ -1,5 +1,5 @@
-// A stand-in for the TH-02 device, built from the program's own code (Form1.3.cs ListenTh02 / TH02_Come,
-// Form1.12.cs button6_Click, Form1.14.cs button31 / checkBox21 / checkBox22).
+// A stand-in for the TH-02 device, built from the program's own code (Form1.Th02Listener.cs ListenTh02 / TH02_Come,
+// Form1.DeviceCommands.cs button6_Click, Form1.Reports.cs button31 / checkBox21 / checkBox22).
 // The TH-02 connects to the program's TcpListener (--connect host:port) from its own loopback address
 // (--ip, default 127.0.0.1: the program tells TH-02s apart by it), sends a frame every
 // --interval seconds and reads the program's answer after each one; it reconnects when dropped.
@@ -132,7 +132,7 @@ class Th02 : Device
         while (i < n)
         {
             string a = Encoding.ASCII.GetString(b, i, Math.Min(6, n - i));
-            // TPHU: takes the rest: a 3-digit humidity makes it longer than 17 (Form1.12.cs:513-535).
+            // TPHU: takes the rest: a 3-digit humidity makes it longer than 17 (Form1.DeviceCommands.cs button6_Click).
             int len = Math.Min(n - i, a.StartsWith("CHPS:") ? 9 : a.StartsWith("IPREC:") ? 20 : a.StartsWith("MACRC:") ? 12
                     : a.StartsWith("PCALR") ? 5 : a.StartsWith("BUZZR:") || a.StartsWith("FORCE:") ? 7 : n - i);
             U.Log("CMD " + U.EscBytes(b, i, len));

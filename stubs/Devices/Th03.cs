@@ -1,5 +1,5 @@
-// A stand-in for the TH-03 (TH-03ETH) device, built from the program's own parser (Form1.5.cs
-// WriteDataResultTH03ETH) and command builders (Form1.2.cs, Form1.5.cs:985-996, Form1.14.cs).
+// A stand-in for the TH-03 (TH-03ETH) device, built from the program's own parser (Form1.Th03Reply.cs
+// WriteDataResultTH03ETH) and command builders (Form1.Th03Settings.cs, Form1.Th03Reply.cs R5 clock, Form1.Reports.cs).
 // Listens on <ip>:<port>, ip a loopback address; each poll is one TCP connection: request, one reply, close.
 //   Request: nothing (or anything without STX) = plain poll; command = STX code [CR payload] ETX.
 //   Reply:   UTF-8, one line: fields separated by CR, ended by LF (Frame below); memory records

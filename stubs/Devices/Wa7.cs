@@ -1,5 +1,5 @@
-// A stand-in for the WA-7 device, built from the program's own parser (Form1.7.cs WriteDataResultWA7,
-// Form1.13.cs timer1_Tick) and command builders (Form1.10/11/12/13.cs).
+// A stand-in for the WA-7 device, built from the program's own parser (Form1.Wa7Reply.cs WriteDataResultWA7,
+// Form1.Polling.cs timer1_Tick) and command builders (Form1.EditAndWa7Pages/Wa7Settings/DeviceCommands/Polling.cs).
 // Listens on <ip>:<port>, ip a loopback address; each poll is one TCP connection: request, one reply, close.
 //   Request: nothing (or anything not starting GS=/MS=/OC=/SM=/MF=) = plain poll.
 //            Commands: fields separated by 'þ' = bytes C3 BE (the program's iso-8859-9 string "Ã¾"
@@ -175,7 +175,7 @@ class Wa7 : Device
         return U.Out(Frame("1"));
     }
 
-    /// <summary>GS= þ 0 þ letter þ payload... [þ] þ 0 (Form1.10.cs, Form1.11.cs).</summary>
+    /// <summary>GS= þ 0 þ letter þ payload... [þ] þ 0 (Form1.EditAndWa7Pages.cs, Form1.Wa7Settings.cs).</summary>
     void Gs(string[] p)
     {
         string c = p.Length > 2 ? p[2] : "";
@@ -252,7 +252,7 @@ class Wa7 : Device
     }
 
     /// <summary>MS= þ 0 þ tLo þ tHi þ hLo þ hHi þ c2 þ c3 þ out1-4 þ in1-2 þ c9 þ c8 þ c10+1 þ c12+1 þ c11 þ c13 þ þ 0
-    /// (Form1.12.cs button6_Click): 22 fields.</summary>
+    /// (Form1.DeviceCommands.cs button6_Click): 22 fields.</summary>
     void Ms(string[] p)
     {
         if (p.Length != 22 || p[1] != "0" || p[20] != "") throw U.Bad("MS= wants 22 fields, got " + p.Length);
@@ -273,7 +273,7 @@ class Wa7 : Device
         U.Log("SET selections f67=" + F[67] + " f56=" + F[56] + " f22=" + F[22] + " f25=" + F[25] + " f23=" + F[23] + "(1-based) f26=" + F[26] + "(1-based) f68=" + F[68] + " f69=" + F[69]);
     }
 
-    /// <summary>OC= þ channel þ text þ mode þ true|false þ þ 0 (Form1.12.cs button10-13): switches that output over.</summary>
+    /// <summary>OC= þ channel þ text þ mode þ true|false þ þ 0 (Form1.DeviceCommands.cs button10-13): switches that output over.</summary>
     void Oc(string[] p)
     {
         if (p.Length != 7 || p[5] != "") throw U.Bad("OC= wants 7 fields, got " + p.Length);
@@ -286,7 +286,7 @@ class Wa7 : Device
         U.Log("SET output " + (k + 1) + " " + (F[5 + 5 * k] == "1" ? "on" : "off") + " text=" + p[2] + " mode=" + mode + " relay=" + F[3 + 5 * k]);
     }
 
-    /// <summary>SM= þ kind þ yyyy-MM-dd þ yyyy-MM-dd þ 0 (Form1.10.cs button16_Click) → "X" + (dd.MM.yyyy HH:mm:ss þ text þ)*.</summary>
+    /// <summary>SM= þ kind þ yyyy-MM-dd þ yyyy-MM-dd þ 0 (Form1.EditAndWa7Pages.cs button16_Click) → "X" + (dd.MM.yyyy HH:mm:ss þ text þ)*.</summary>
     string Sm(string[] p)
     {
         DateTime from, to;
