@@ -32,15 +32,13 @@ namespace deneme
             SolidBrush fillBrush2;
             Font font = e.Font;
             Brush foreBrush = new SolidBrush(Color.ForestGreen);
-            TabPage tabPage = this.tabControl1.TabPages[e.Index];
-            Rectangle rectangle = this.tabControl1.GetTabRect(e.Index);
             Bitmap image = IXRENEX.Properties.Resources.OK_1_;
             for (int i = 0; i < this.tabControl1.TabPages.Count; i++)
             {
-                bool flag = this.tabControl1.SelectedIndex == i;
+                bool selected = this.tabControl1.SelectedIndex == i;
                 Rectangle bounds = this.tabControl1.GetTabRect(i);
                 RectangleF layoutR = this.tabControl1.GetTabRect(i);
-                if (flag)
+                if (selected)
                 {
                     e.Graphics.FillRectangle(foreBrush, bounds);
                     fillBrush2 = new SolidBrush(Color.White);
@@ -75,8 +73,8 @@ namespace deneme
                     this.textBox58.ReadOnly = false;
                     this.textBox59.ReadOnly = false;
                     this.textBox60.ReadOnly = false;
-                    this.textBox60.PasswordChar = new char();
-                    this.textBox59.PasswordChar = new char();
+                    this.textBox60.PasswordChar = '\0';
+                    this.textBox59.PasswordChar = '\0';
                 }
             }
             else if (groupBox13.BackColor == Color.LightBlue)
@@ -89,7 +87,7 @@ namespace deneme
                     this.textBox56.ReadOnly = false;
                     this.textBox57.ReadOnly = false;
                     this.checkBox16.AutoCheck = true;
-                    this.textBox56.PasswordChar = new char();
+                    this.textBox56.PasswordChar = '\0';
                 }
             }
             else if (groupBox15.BackColor == Color.LightBlue)
@@ -117,20 +115,20 @@ namespace deneme
                 }
                 this.button3.Enabled = false;
                 this.button5.Enabled = false;
-                bool flag = false;
+                bool addRow = false;
                 if (this.dataGridView2.RowCount > 0)
                 {
                     Color backColor = this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].DefaultCellStyle.BackColor;
                     if (backColor != Color.LightGreen)
                     {
-                        flag = true;
+                        addRow = true;
                     }
                 }
                 else
                 {
-                    flag = true;
+                    addRow = true;
                 }
-                if (flag)
+                if (addRow)
                 {
                     this.dataGridView2.Rows.Add();
                     this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].Cells[0].Value = "";
@@ -138,20 +136,19 @@ namespace deneme
                     this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].Cells[2].Value = "";
                     this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].DefaultCellStyle.BackColor = Color.LightGreen;
                     this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].ReadOnly = false;
-                    DataGridViewRow dataGridViewRow = this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1];
-                    dataGridViewRow.Height = 30;
+                    this.dataGridView2.Rows[this.dataGridView2.Rows.Count - 1].Height = 30;
                     this.dataGridView2.FirstDisplayedScrollingRowIndex = this.dataGridView2.Rows.Count - 1;
                 }
                 if (this.dataGridView2.Rows.Count > 4)
                 {
-                    float num = (float)this.dataGridView2.Width / 3.5f;
-                    this.dataGridView2.Columns[0].Width = (int)num;
-                    this.dataGridView2.Columns[1].Width = (int)num;
+                    float widthWithScrollBar = this.dataGridView2.Width / 3.5f;
+                    this.dataGridView2.Columns[0].Width = (int)widthWithScrollBar;
+                    this.dataGridView2.Columns[1].Width = (int)widthWithScrollBar;
                     return;
                 }
-                float num2 = (float)this.dataGridView2.Width / 3.3905f;
-                this.dataGridView2.Columns[0].Width = (int)num2;
-                this.dataGridView2.Columns[1].Width = (int)num2;
+                float columnWidth = this.dataGridView2.Width / 3.3905f;
+                this.dataGridView2.Columns[0].Width = (int)columnWidth;
+                this.dataGridView2.Columns[1].Width = (int)columnWidth;
             }
         }
         private void button4_Click(object sender, EventArgs e)
