@@ -353,7 +353,7 @@ namespace deneme
                             dt1.AddSeconds(i);
                             // Each recipient gets a personal greeting and a timestamp above the
                             // shared table.
-                            string ddd = "<br>Sayın " + MailAddonName + "<br>" + Convert.ToString(dt1) + " <br> <br>";
+                            string greeting = "<br>Sayın " + MailAddonName + "<br>" + Convert.ToString(dt1) + " <br> <br>";
                             
                             string SubjectSend = Prm[6] + " " + Convert.ToString(dt1);
                             // DgMail is the outgoing queue. Columns: 0 address, 1 body, 2 subject,
@@ -361,7 +361,7 @@ namespace deneme
                             // so mails go out in the order they were queued.
                             DgMail.Rows.Add();
                             DgMail.Rows[DgMail.Rows.Count - 1].Cells[0].Value = MailAddress;
-                            DgMail.Rows[DgMail.Rows.Count - 1].Cells[1].Value = ddd + txt;
+                            DgMail.Rows[DgMail.Rows.Count - 1].Cells[1].Value = greeting + txt;
                             DgMail.Rows[DgMail.Rows.Count - 1].Cells[2].Value = SubjectSend;
                             DgMail.Rows[DgMail.Rows.Count - 1].Cells[3].Value = MailDeviceName;
                             DgMail.Rows[DgMail.Rows.Count - 1].Cells[4].Value = MailDeviceIP;
@@ -569,19 +569,19 @@ namespace deneme
                 StartDownload = false;
             }
 
-            bool kk = false;
+            bool alarmFound = false;
             // An OrangeRed row background is the marker for a sensor in alarm. The siren depends
             // only on this colour.
             for (int i = 0; i < dataGridView1.Rows.Count; i++)
             {
                 if (dataGridView1.Rows[i].DefaultCellStyle.BackColor == Color.OrangeRed)
                 {
-                    kk = true;
+                    alarmFound = true;
                     break;
                 }
             }
 
-            if (kk == true)
+            if (alarmFound == true)
             {
                 if (AlarmVoiceEnable == true)
                 {

@@ -63,17 +63,17 @@ namespace deneme
                     // The save and delete buttons stay disabled while a row is open for editing.
                     button2.Enabled = false;
                     button5.Enabled = false;
-                    bool d = false;
+                    bool rowOpen = false;
                     // LightPink marks the row that is open for editing. A second row is not opened
                     // while one is already pink.
                     for (int a = 0; a < dataGridView2.Rows.Count; a++)
                     {
                         if (dataGridView2.Rows[a].DefaultCellStyle.BackColor == Color.LightPink)
                         {
-                            d = true;
+                            rowOpen = true;
                         }
                     }
-                    if (!d)
+                    if (!rowOpen)
                     {
                         if (dataGridView2.RowCount > 0)
                         {
@@ -97,18 +97,18 @@ namespace deneme
                     {
                         if (MessageBox.Show("E-Posta Gönderici Hesabı Silinecek ?", "Isı Nem Takip Sistemi", MessageBoxButtons.OKCancel) == DialogResult.OK)
                         {
-                            SqlConnection a = new SqlConnection(ConnectionStr);
+                            SqlConnection connection = new SqlConnection(ConnectionStr);
                             // Deletes every mail sender row, the rows where MailSms is 'True'. SMS
                             // sender rows, where MailSms is 'False', are left in place.
-                            SqlCommand b = new SqlCommand("Delete MailSmsParameter where MailSms='True'", a);
-                            a.Open();
-                            b.ExecuteNonQuery();
-                            a.Close();
+                            SqlCommand command = new SqlCommand("Delete MailSmsParameter where MailSms='True'", connection);
+                            connection.Open();
+                            command.ExecuteNonQuery();
+                            connection.Close();
                             // Clears every pooled connection after each command, not just this
                             // one.
                             SqlConnection.ClearAllPools();
-                            a.Dispose();
-                            b.Dispose();
+                            connection.Dispose();
+                            command.Dispose();
                             MessageBox.Show("Silme İşlemi Tamamlandı", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             // Reloads the mail and SMS section so the deletion shows at once.
                             button21.PerformClick();
@@ -124,14 +124,14 @@ namespace deneme
                     {
                         if (MessageBox.Show("Sms Gönderici Hesabı Silinecek ?", "Isı Nem Takip Sistemi", MessageBoxButtons.OKCancel) == DialogResult.OK)
                         {
-                            SqlConnection a = new SqlConnection(ConnectionStr);
-                            SqlCommand b = new SqlCommand("Delete MailSmsParameter where MailSms='False'", a);
-                            a.Open();
-                            b.ExecuteNonQuery();
-                            a.Close();
+                            SqlConnection connection = new SqlConnection(ConnectionStr);
+                            SqlCommand command = new SqlCommand("Delete MailSmsParameter where MailSms='False'", connection);
+                            connection.Open();
+                            command.ExecuteNonQuery();
+                            connection.Close();
                             SqlConnection.ClearAllPools();
-                            a.Dispose();
-                            b.Dispose();
+                            connection.Dispose();
+                            command.Dispose();
                             MessageBox.Show("Silme İşlemi Tamamlandı", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             button21.PerformClick();
                         }
@@ -235,10 +235,10 @@ namespace deneme
 
             if (checkBox1.Checked)
             {
-                string deviceip = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-                // A device address of "0" or empty means the selected device is not connected.
+                string state = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+                // A connection state of "0" or empty means the selected device is not connected.
                 // Settings editing is then refused.
-                if (deviceip == "0" | deviceip == "")
+                if (state == "0" | state == "")
                 {
                     MessageBox.Show(@"Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     // Clearing the box here raises this handler again, which runs the unchecked
@@ -524,34 +524,34 @@ namespace deneme
             }
         }
 
-        void ReplaceAutorized(bool f,int a,int b)
+        void ReplaceAutorized(bool allowed,int user,int flag)
         {
             // Each user has six permission flags in AutorizedValue, so the flag index is user * 6
             // + flag. For example, user 2 and flag 3 give index 15. If the index is negative or
             // past the end, no position matches and the string comes back unchanged.
-            int d = (a * 6) + b;
-            string c = "";
-            // Rebuilds the string one character at a time so that only the position at d changes
+            int index = (user * 6) + flag;
+            string result = "";
+            // Rebuilds the string one character at a time so that only the position at index changes
             // and every other flag is copied as it was.
-            for (int e=0; e<= AutorizedValue.Length-1;e++ )
+            for (int i=0; i<= AutorizedValue.Length-1;i++ )
             {
-                if (e == d)
+                if (i == index)
                 {
-                    if (f)
+                    if (allowed)
                     {
-                        c += "1";
+                        result += "1";
                     }
                     else
                     {
-                        c += "0";
+                        result += "0";
                     }
                 }
                 else
                 {
-                    c += AutorizedValue[e].ToString();
+                    result += AutorizedValue[i].ToString();
                 }
             }
-            AutorizedValue =c;
+            AutorizedValue =result;
         }
         private void checkBox6_CheckedChanged(object sender, EventArgs e)
         {
@@ -708,23 +708,23 @@ namespace deneme
 
         private void label33_Click(object sender, EventArgs e)
         {
-            string deviceip = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (deviceip == "0" | deviceip == "")
+            string state = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show(@"Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
-            bool a = CheckIPValid(textBox18.Text);
-            if (!a)
+            bool ipValid = CheckIPValid(textBox18.Text);
+            if (!ipValid)
             {
                 MessageBox.Show("Geçersiz IP Numarası !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 textBox18.Select();
                 return;
             }
-            int b;
-            if (int.TryParse(textBox17.Text, out b))
+            int port;
+            if (int.TryParse(textBox17.Text, out port))
             {
-                if (b == 0)
+                if (port == 0)
                 {
                     MessageBox.Show("Geçersiz Port Numarası !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                     textBox17.Select();
@@ -800,19 +800,19 @@ namespace deneme
             string DegisenKarakterler = "sScCuUIioOgG";
             for (int i = 0; i < EskiMetin.Length; i++)
             {
-                bool sonuc = false;
+                bool bulundu = false;
                 for (int j = 0; j < TRKarakterleri.Length; j++)
                 {
                     if (EskiMetin[i] == TRKarakterleri[j])
                     {
                         Sonuc += DegisenKarakterler[j];
-                        sonuc = true;
+                        bulundu = true;
                         break;
                     }
                 }
                 // Characters not found in the table are copied unchanged, so the output is always
                 // the same length as the input.
-                if (sonuc == false) 
+                if (bulundu == false) 
                 {
                     Sonuc = Sonuc + EskiMetin[i];
                 }
@@ -822,14 +822,14 @@ namespace deneme
             }
         private void label32_Click(object sender, EventArgs e)
         {
-            string deviceip = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (deviceip == "0" | deviceip == "")
+            string state = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show(@"Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 return;
             }
-            string abc = textBox15.Text.Trim();
-            if (abc == "")
+            string text = textBox15.Text.Trim();
+            if (text == "")
             {
                 MessageBox.Show("Kullanıcı Adı Giriniz !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 textBox15.Select();
@@ -837,17 +837,17 @@ namespace deneme
             }
             // Turkish letters are replaced before sending, and the result is written back so the
             // box shows exactly what goes to the device.
-            abc = TurkceKarakterleriKaldir(abc);
-            textBox15.Text = abc;
-            abc = textBox16.Text.Trim();
-            if (abc == "")
+            text = TurkceKarakterleriKaldir(text);
+            textBox15.Text = text;
+            text = textBox16.Text.Trim();
+            if (text == "")
             {
                 MessageBox.Show("Kullanıcı Şifresi Giriniz !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 textBox16.Select();
                 return;
             }
-            abc = TurkceKarakterleriKaldir(abc);
-            textBox16.Text = abc;
+            text = TurkceKarakterleriKaldir(text);
+            textBox16.Text = text;
             if (MessageBox.Show("Kullanıcı Adı ve Şifre Kayıt Edilecek ?", "Isı Nem Takip Sistemi", MessageBoxButtons.OKCancel) == DialogResult.OK)
             {
                 // Credential change: "GS=", then 0, subcommand "a", the comboBox14 index, the user

@@ -420,65 +420,65 @@ namespace deneme
 
             for (int i = 1; i < 50; i++)
             {
-                string ListListSayi = Convert.ToString(i);
-                if (ListListSayi.Length < 2)
+                string itemText = Convert.ToString(i);
+                if (itemText.Length < 2)
                 {
-                    ListListSayi = "0." + Convert.ToString(i) + " V >";
-                    comboBox12.Items.Add(ListListSayi);
+                    itemText = "0." + Convert.ToString(i) + " V >";
+                    comboBox12.Items.Add(itemText);
                 }
                 else
                 {
-                    ListListSayi = Convert.ToString(i);
-                    ListListSayi = ListListSayi.Substring(0, 1) + "." + ListListSayi.Substring(1, 1) + " V >";
-                    comboBox12.Items.Add(ListListSayi);
+                    itemText = Convert.ToString(i);
+                    itemText = itemText.Substring(0, 1) + "." + itemText.Substring(1, 1) + " V >";
+                    comboBox12.Items.Add(itemText);
                 }
             }
 
             for (int i = 1; i < 50; i++)
             {
-                string ListListSayi = Convert.ToString(i);
-                if (ListListSayi.Length < 2)
+                string itemText = Convert.ToString(i);
+                if (itemText.Length < 2)
                 {
-                    ListListSayi = "0." + Convert.ToString(i) + " V <";
-                    comboBox12.Items.Add(ListListSayi);
+                    itemText = "0." + Convert.ToString(i) + " V <";
+                    comboBox12.Items.Add(itemText);
                 }
                 else
                 {
-                    ListListSayi = Convert.ToString(i);
-                    ListListSayi = ListListSayi.Substring(0, 1) + "." + ListListSayi.Substring(1, 1) + " V <";
-                    comboBox12.Items.Add(ListListSayi);
+                    itemText = Convert.ToString(i);
+                    itemText = itemText.Substring(0, 1) + "." + itemText.Substring(1, 1) + " V <";
+                    comboBox12.Items.Add(itemText);
                 }
             }
 
             for (int i = 1; i < 50; i++)
             {
-                string ListListSayi = Convert.ToString(i);
-                if (ListListSayi.Length < 2)
+                string itemText = Convert.ToString(i);
+                if (itemText.Length < 2)
                 {
-                    ListListSayi = "0." + Convert.ToString(i) + " V >";
-                    comboBox10.Items.Add(ListListSayi);
+                    itemText = "0." + Convert.ToString(i) + " V >";
+                    comboBox10.Items.Add(itemText);
                 }
                 else
                 {
-                    ListListSayi = Convert.ToString(i);
-                    ListListSayi = ListListSayi.Substring(0, 1) + "." + ListListSayi.Substring(1, 1) + " V >";
-                    comboBox10.Items.Add(ListListSayi);
+                    itemText = Convert.ToString(i);
+                    itemText = itemText.Substring(0, 1) + "." + itemText.Substring(1, 1) + " V >";
+                    comboBox10.Items.Add(itemText);
                 }
             }
 
             for (int i = 1; i < 50; i++)
             {
-                string ListListSayi = Convert.ToString(i);
-                if (ListListSayi.Length < 2)
+                string itemText = Convert.ToString(i);
+                if (itemText.Length < 2)
                 {
-                    ListListSayi = "0." + Convert.ToString(i) + " V <";
-                    comboBox10.Items.Add(ListListSayi);
+                    itemText = "0." + Convert.ToString(i) + " V <";
+                    comboBox10.Items.Add(itemText);
                 }
                 else
                 {
-                    ListListSayi = Convert.ToString(i);
-                    ListListSayi = ListListSayi.Substring(0, 1) + "." + ListListSayi.Substring(1, 1) + " V <";
-                    comboBox10.Items.Add(ListListSayi);
+                    itemText = Convert.ToString(i);
+                    itemText = itemText.Substring(0, 1) + "." + itemText.Substring(1, 1) + " V <";
+                    comboBox10.Items.Add(itemText);
                 }
             }
 
@@ -1953,7 +1953,7 @@ namespace deneme
                             myConn.Close();
                         }
 
-                        SqlConnection SqlSqlBaglantisi = new SqlConnection(ConnectionStr);
+                        SqlConnection SqlBaglantisi = new SqlConnection(ConnectionStr);
 
                         string InsertPc = "Insert Into TempHumParameter (GeneralAlarm, ZoneAction, ElectricAction, AlarmSet, AlarmVoice, ZoneVoice, ElektricVoice, TimeInterval, TimeOut, ViewKanal,";
                         InsertPc += " LowerBody, TopLabel, TopLabelFColor, BottomLabel, BottomLabelFColor, TempLabel, TempLabellFColor, CLabel, CLabelFColor,";
@@ -1961,43 +1961,43 @@ namespace deneme
                         InsertPc += " (@GeneralAlarm, @ZoneAction, @ElectricAction, @AlarmSet, @AlarmVoice, @ZoneVoice, @ElektricVoice, @TimeInterval, @TimeOut, @ViewKanal,";
                         InsertPc += " @LowerBody, @TopLabel, @TopLabelFColor, @BottomLabel, @BottomLabelFColor, @TempLabel, @TempLabellFColor, @CLabel, @CLabelFColor,";
                         InsertPc += " @HumLabel, @HumLabelFColor, @HLable, @HLableFColor, @TempAlarmLabel, @TempAlarmLabelFColor, @HumAlarmLabel, @HumAlarmLabelFColor, @SqlPort, @SqlPsw, @Versiyon)";
-                        SqlCommand SqlSqlZimmet = new SqlCommand(InsertPc, SqlSqlBaglantisi);
-                        SqlSqlZimmet.Parameters.Add("@GeneralAlarm", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
-                        SqlSqlZimmet.Parameters.Add("@ZoneAction", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
-                        SqlSqlZimmet.Parameters.Add("@ElectricAction", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
-                        SqlSqlZimmet.Parameters.Add("@AlarmSet", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
-                        SqlSqlZimmet.Parameters.Add("@AlarmVoice", System.Data.SqlDbType.Bit).Value = false;
-                        SqlSqlZimmet.Parameters.Add("@ZoneVoice", System.Data.SqlDbType.Bit).Value = false;
-                        SqlSqlZimmet.Parameters.Add("@ElektricVoice", System.Data.SqlDbType.Bit).Value = false;
-                        SqlSqlZimmet.Parameters.Add("@TimeInterval", System.Data.SqlDbType.NVarChar).Value = "0";
-                        SqlSqlZimmet.Parameters.Add("@TimeOut", System.Data.SqlDbType.NVarChar).Value = "0";
-                        SqlSqlZimmet.Parameters.Add("@ViewKanal", System.Data.SqlDbType.NVarChar).Value = "1";
-                        SqlSqlZimmet.Parameters.Add("@LowerBody", System.Data.SqlDbType.NVarChar).Value = "Black";
-                        SqlSqlZimmet.Parameters.Add("@TopLabel", System.Data.SqlDbType.NVarChar).Value = "DimGray";
-                        SqlSqlZimmet.Parameters.Add("@TopLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@BottomLabel", System.Data.SqlDbType.NVarChar).Value = "DimGray";
-                        SqlSqlZimmet.Parameters.Add("@BottomLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@TempLabel", System.Data.SqlDbType.NVarChar).Value = "Cyan";
-                        SqlSqlZimmet.Parameters.Add("@TempLabellFColor", System.Data.SqlDbType.NVarChar).Value = "Navy";
-                        SqlSqlZimmet.Parameters.Add("@CLabel", System.Data.SqlDbType.NVarChar).Value = "Navy";
-                        SqlSqlZimmet.Parameters.Add("@CLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@HumLabel", System.Data.SqlDbType.NVarChar).Value = "Cyan";
-                        SqlSqlZimmet.Parameters.Add("@HumLabelFColor", System.Data.SqlDbType.NVarChar).Value = "Navy";
-                        SqlSqlZimmet.Parameters.Add("@HLable", System.Data.SqlDbType.NVarChar).Value = "Navy";
-                        SqlSqlZimmet.Parameters.Add("@HLableFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@TempAlarmLabel", System.Data.SqlDbType.NVarChar).Value = "Red";
-                        SqlSqlZimmet.Parameters.Add("@TempAlarmLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@HumAlarmLabel", System.Data.SqlDbType.NVarChar).Value = "Red";
-                        SqlSqlZimmet.Parameters.Add("@HumAlarmLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
-                        SqlSqlZimmet.Parameters.Add("@SqlPort", System.Data.SqlDbType.NVarChar).Value = "1341";
-                        SqlSqlZimmet.Parameters.Add("@SqlPsw", System.Data.SqlDbType.NVarChar).Value = "<default-password>";
-                        SqlSqlZimmet.Parameters.Add("@Versiyon", System.Data.SqlDbType.NVarChar).Value = "1.0";
+                        SqlCommand KomutNesnesi = new SqlCommand(InsertPc, SqlBaglantisi);
+                        KomutNesnesi.Parameters.Add("@GeneralAlarm", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
+                        KomutNesnesi.Parameters.Add("@ZoneAction", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
+                        KomutNesnesi.Parameters.Add("@ElectricAction", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
+                        KomutNesnesi.Parameters.Add("@AlarmSet", System.Data.SqlDbType.NVarChar).Value = "İşlem Yok";
+                        KomutNesnesi.Parameters.Add("@AlarmVoice", System.Data.SqlDbType.Bit).Value = false;
+                        KomutNesnesi.Parameters.Add("@ZoneVoice", System.Data.SqlDbType.Bit).Value = false;
+                        KomutNesnesi.Parameters.Add("@ElektricVoice", System.Data.SqlDbType.Bit).Value = false;
+                        KomutNesnesi.Parameters.Add("@TimeInterval", System.Data.SqlDbType.NVarChar).Value = "0";
+                        KomutNesnesi.Parameters.Add("@TimeOut", System.Data.SqlDbType.NVarChar).Value = "0";
+                        KomutNesnesi.Parameters.Add("@ViewKanal", System.Data.SqlDbType.NVarChar).Value = "1";
+                        KomutNesnesi.Parameters.Add("@LowerBody", System.Data.SqlDbType.NVarChar).Value = "Black";
+                        KomutNesnesi.Parameters.Add("@TopLabel", System.Data.SqlDbType.NVarChar).Value = "DimGray";
+                        KomutNesnesi.Parameters.Add("@TopLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@BottomLabel", System.Data.SqlDbType.NVarChar).Value = "DimGray";
+                        KomutNesnesi.Parameters.Add("@BottomLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@TempLabel", System.Data.SqlDbType.NVarChar).Value = "Cyan";
+                        KomutNesnesi.Parameters.Add("@TempLabellFColor", System.Data.SqlDbType.NVarChar).Value = "Navy";
+                        KomutNesnesi.Parameters.Add("@CLabel", System.Data.SqlDbType.NVarChar).Value = "Navy";
+                        KomutNesnesi.Parameters.Add("@CLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@HumLabel", System.Data.SqlDbType.NVarChar).Value = "Cyan";
+                        KomutNesnesi.Parameters.Add("@HumLabelFColor", System.Data.SqlDbType.NVarChar).Value = "Navy";
+                        KomutNesnesi.Parameters.Add("@HLable", System.Data.SqlDbType.NVarChar).Value = "Navy";
+                        KomutNesnesi.Parameters.Add("@HLableFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@TempAlarmLabel", System.Data.SqlDbType.NVarChar).Value = "Red";
+                        KomutNesnesi.Parameters.Add("@TempAlarmLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@HumAlarmLabel", System.Data.SqlDbType.NVarChar).Value = "Red";
+                        KomutNesnesi.Parameters.Add("@HumAlarmLabelFColor", System.Data.SqlDbType.NVarChar).Value = "White";
+                        KomutNesnesi.Parameters.Add("@SqlPort", System.Data.SqlDbType.NVarChar).Value = "1341";
+                        KomutNesnesi.Parameters.Add("@SqlPsw", System.Data.SqlDbType.NVarChar).Value = "<default-password>";
+                        KomutNesnesi.Parameters.Add("@Versiyon", System.Data.SqlDbType.NVarChar).Value = "1.0";
 
-                        SqlSqlBaglantisi.Open();
-                        SqlSqlZimmet.ExecuteNonQuery();
-                        SqlSqlBaglantisi.Close();
-                        SqlSqlBaglantisi.Dispose();
-                        SqlSqlZimmet.Dispose();
+                        SqlBaglantisi.Open();
+                        KomutNesnesi.ExecuteNonQuery();
+                        SqlBaglantisi.Close();
+                        SqlBaglantisi.Dispose();
+                        KomutNesnesi.Dispose();
                         SqlConnection.ClearAllPools();
                     }
                     else

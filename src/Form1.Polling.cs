@@ -24,10 +24,10 @@ namespace deneme
             // With no rows shown, nothing is exported and no command is sent.
             if (dataGridView3.Rows.Count > 0)
             {
-                string MemoryUse = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+                string state = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
                 // Cell 5 of the selected device holds "1" while it answers polls; "0" or empty
                 // means it is not connected.
-                if (MemoryUse == "0" || MemoryUse == "")
+                if (state == "0" || state == "")
                 {
                     MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return;
@@ -691,9 +691,9 @@ namespace deneme
         /// </summary>
         private void UpdateConfirmMail(bool MailSma, bool TrueFalse)
         {
-            string Sma = "Update MailSmsParameter set Confirm=@Confirm where MailSms=@MailSms";
+            string Sql = "Update MailSmsParameter set Confirm=@Confirm where MailSms=@MailSms";
             SqlConnection con = new SqlConnection(ConnectionStr);
-            SqlCommand KomutNesnesi = new SqlCommand(Sma, con);
+            SqlCommand KomutNesnesi = new SqlCommand(Sql, con);
             KomutNesnesi.Parameters.Add("@Confirm", SqlDbType.NVarChar).Value = TrueFalse;
             KomutNesnesi.Parameters.Add("@MailSms", SqlDbType.NVarChar).Value = MailSma;
             con.Open();

@@ -38,13 +38,13 @@ namespace deneme
             }
 
 
-            // The IP, type and name come from the grid row, not from the reply. ipCam is later
+            // The IP, type and name come from the grid row, not from the reply. deviceIp is later
             // compared with IPnumber to decide whether this device is the one shown in the detail
             // panel.
             string ss2 = Convert.ToString(dataGridView1.Rows[TableRow].Cells[1].Value);
             string DevType = Convert.ToString(dataGridView1.Rows[TableRow].Cells[9].Value);
             string DevName = Convert.ToString(dataGridView1.Rows[TableRow].Cells[0].Value);
-            string ipCam = ss2.Trim();
+            string deviceIp = ss2.Trim();
 
             // Fields from index 34 onward are records held in device memory, one record per field.
             // The loop is skipped when the reply has 35 or fewer fields.
@@ -81,12 +81,12 @@ namespace deneme
                     // An unparseable timestamp falls back to DateTime.Now. That record then gets a
                     // fresh date on each poll, so the duplicate check cannot find it and it can be
                     // inserted again on every reply.
-                    string sans8 = Convert.ToString(histData[7]);
+                    string recordDate = Convert.ToString(histData[7]);
 
                     DateTime da1;
                     try
                     {
-                        da1 = DateTime.Parse(sans8);
+                        da1 = DateTime.Parse(recordDate);
                     }
                     catch
                     {
@@ -111,18 +111,18 @@ namespace deneme
 
                     // Each value has the form "reading (limit)". Only the part before '(' goes
                     // into the grid; the limit is read separately in the insert branch.
-                    string[] sansC = histData[0].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[0].Value = sansC[0].Trim();
-                    sansC = histData[1].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[1].Value = sansC[0].Trim();
-                    sansC = histData[2].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[2].Value = sansC[0].Trim();
-                    sansC = histData[3].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[3].Value = sansC[0].Trim();
-                    sansC = histData[4].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[4].Value = sansC[0].Trim();
-                    sansC = histData[5].Split('(');
-                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[5].Value = sansC[0].Trim();
+                    string[] recordParts = histData[0].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[0].Value = recordParts[0].Trim();
+                    recordParts = histData[1].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[1].Value = recordParts[0].Trim();
+                    recordParts = histData[2].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[2].Value = recordParts[0].Trim();
+                    recordParts = histData[3].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[3].Value = recordParts[0].Trim();
+                    recordParts = histData[4].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[4].Value = recordParts[0].Trim();
+                    recordParts = histData[5].Split('(');
+                    dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[5].Value = recordParts[0].Trim();
                     dataGridView4.Rows[dataGridView4.Rows.Count - 1].Cells[6].Value = histData[6];
                     // Column 7 shows the first 16 characters of the timestamp, and column 8 keeps
                     // the full text. A timestamp shorter than 16 characters throws
@@ -149,11 +149,11 @@ namespace deneme
                         DataTable dbdataset12 = new DataTable();
                         sda12.Fill(dbdataset12);
 
-                        string sss4 = "";
-                        string sssT = "";
-                        string sssH = "";
-                        string sssT1 = "";
-                        string sssH1 = "";
+                        string recordZone = "";
+                        string recordTemp = "";
+                        string recordHum = "";
+                        string recordTempLimit = "";
+                        string recordHumLimit = "";
 
                         // One insert per channel, j = 0..2. Channel j uses parts 2j and 2j+1 and
                         // zone name TempHumZoneName(j+1).
@@ -164,71 +164,71 @@ namespace deneme
                                 // Rows[0] assumes the device is registered in TempHumDevice. If no
                                 // row matches, this throws, and it does so after the grid row has
                                 // already been added.
-                                sss4 = dbdataset12.Rows[0]["TempHumZoneName1"].ToString();
-                                sansC = histData[0].Split('(');
-                                sssT = sansC[0].Trim();
-                                sssT1 = "";
+                                recordZone = dbdataset12.Rows[0]["TempHumZoneName1"].ToString();
+                                recordParts = histData[0].Split('(');
+                                recordTemp = recordParts[0].Trim();
+                                recordTempLimit = "";
                                 // The text inside the parentheses is the stored limit, saved with
-                                // its unit. Example: "23,4 (25,0)" gives sssT "23,4" and sssT1
+                                // its unit. Example: "23,4 (25,0)" gives recordTemp "23,4" and recordTempLimit
                                 // "25,0 ºC". A value without parentheses leaves the limit empty.
-                                if (sansC.Length > 1)
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssT1 = sansC[0].Trim() + " ºC";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordTempLimit = recordParts[0].Trim() + " ºC";
                                 }
-                                sansC = histData[1].Split('(');
-                                sssH = sansC[0].Trim();
-                                sssH1 = "";
-                                if (sansC.Length > 1)
+                                recordParts = histData[1].Split('(');
+                                recordHum = recordParts[0].Trim();
+                                recordHumLimit = "";
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssH1 = sansC[0].Trim() + " %Rh";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordHumLimit = recordParts[0].Trim() + " %Rh";
                                 }
                             }
                             if (j == 1)
                             {
-                                sss4 = dbdataset12.Rows[0]["TempHumZoneName2"].ToString();
-                                sansC = histData[2].Split('(');
-                                sssT = sansC[0].Trim();
-                                sssT1 = "";
-                                if (sansC.Length > 1)
+                                recordZone = dbdataset12.Rows[0]["TempHumZoneName2"].ToString();
+                                recordParts = histData[2].Split('(');
+                                recordTemp = recordParts[0].Trim();
+                                recordTempLimit = "";
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssT1 = sansC[0].Trim() + " ºC";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordTempLimit = recordParts[0].Trim() + " ºC";
                                 }
-                                sansC = histData[3].Split('(');
-                                sssH = sansC[0].Trim();
-                                sssH1 = "";
-                                if (sansC.Length > 1)
+                                recordParts = histData[3].Split('(');
+                                recordHum = recordParts[0].Trim();
+                                recordHumLimit = "";
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssH1 = sansC[0].Trim() + " %Rh";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordHumLimit = recordParts[0].Trim() + " %Rh";
                                 }
                             }
                             if (j == 2)
                             {
-                                sss4 = dbdataset12.Rows[0]["TempHumZoneName3"].ToString();
-                                sansC = histData[4].Split('(');
-                                sssT = sansC[0].Trim();
-                                sssT1 = "";
-                                if (sansC.Length > 1)
+                                recordZone = dbdataset12.Rows[0]["TempHumZoneName3"].ToString();
+                                recordParts = histData[4].Split('(');
+                                recordTemp = recordParts[0].Trim();
+                                recordTempLimit = "";
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssT1 = sansC[0].Trim() + " ºC";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordTempLimit = recordParts[0].Trim() + " ºC";
                                 }
-                                sansC = histData[5].Split('(');
-                                sssH = sansC[0].Trim();
-                                sssH1 = "";
-                                if (sansC.Length > 1)
+                                recordParts = histData[5].Split('(');
+                                recordHum = recordParts[0].Trim();
+                                recordHumLimit = "";
+                                if (recordParts.Length > 1)
                                 {
-                                    sansC = sansC[1].Split(')');
-                                    sssH1 = sansC[0].Trim() + " %Rh";
+                                    recordParts = recordParts[1].Split(')');
+                                    recordHumLimit = recordParts[0].Trim() + " %Rh";
                                 }
                             }
 
                             // A channel whose reading is the no-sensor text is not stored. Only
                             // the temperature part is checked.
-                            if (sssT != "Sensör Yok !")
+                            if (recordTemp != "Sensör Yok !")
                             {
                                 string sqlCon5 = "Insert Into TempHumEvent (EventDeviceIP,EventDeviceName,EventTemp,EventHum,EventTempMem,EventHumMem,EventName,EventOperator,EventChannel,EventAlarm,Eventdate) " +
                                  "values (@EventDeviceIP,@EventDeviceName,@EventTemp,@EventHum,@EventTempMem,@EventHumMem,@EventName,@EventOperator,@EventChannel,@EventAlarm,@Eventdate)";
@@ -239,13 +239,13 @@ namespace deneme
 
                                 com5.Parameters.Add("@EventDeviceIP", SqlDbType.NVarChar).Value = IPnumber;
                                 com5.Parameters.Add("@EventDeviceName", SqlDbType.NVarChar).Value = DeviceName;
-                                com5.Parameters.Add("@EventTemp", SqlDbType.NVarChar).Value = sssT;
-                                com5.Parameters.Add("@EventHum", SqlDbType.NVarChar).Value = sssH;
-                                com5.Parameters.Add("@EventTempMem", SqlDbType.NVarChar).Value = sssT1;
-                                com5.Parameters.Add("@EventHumMem", SqlDbType.NVarChar).Value = sssH1;
+                                com5.Parameters.Add("@EventTemp", SqlDbType.NVarChar).Value = recordTemp;
+                                com5.Parameters.Add("@EventHum", SqlDbType.NVarChar).Value = recordHum;
+                                com5.Parameters.Add("@EventTempMem", SqlDbType.NVarChar).Value = recordTempLimit;
+                                com5.Parameters.Add("@EventHumMem", SqlDbType.NVarChar).Value = recordHumLimit;
                                 com5.Parameters.Add("@EventName", SqlDbType.NVarChar).Value = "Cihaz Hafızası";
                                 com5.Parameters.Add("@EventOperator", SqlDbType.NVarChar).Value = "Bilgisayar";
-                                com5.Parameters.Add("@EventChannel", SqlDbType.NVarChar).Value = sss4;
+                                com5.Parameters.Add("@EventChannel", SqlDbType.NVarChar).Value = recordZone;
                                 com5.Parameters.Add("@EventAlarm", SqlDbType.NVarChar).Value = histData[6];
                                 com5.Parameters.Add("@Eventdate", SqlDbType.DateTime).Value = da1;
                                 con5.Open();
@@ -394,7 +394,7 @@ namespace deneme
                 SqlCommand com00;
                 com00 = new SqlCommand("Select * From TempHumDevice where (DeviceName=@DeviceName and DeviceIp=@DeviceIp)", con00);
                 com00.Parameters.Add("@DeviceName", SqlDbType.NVarChar).Value = DevName;
-                com00.Parameters.Add("@DeviceIp", SqlDbType.NVarChar).Value = ipCam;
+                com00.Parameters.Add("@DeviceIp", SqlDbType.NVarChar).Value = deviceIp;
                 SqlDataAdapter sda00 = new SqlDataAdapter();
 
                 sda00.SelectCommand = com00;
@@ -432,7 +432,7 @@ namespace deneme
                 double tempVal1 = Convert.ToDouble(tempStr1);
 
                 int numhum1 = Convert.ToInt32(res[4].Substring(5, 2), 16);
-                string SariHum = Convert.ToString(numhum1);
+                string humStr1 = Convert.ToString(numhum1);
 
                 double minTemp1 = 0;
                 double minTempFrac1 = 0;
@@ -448,12 +448,12 @@ namespace deneme
                 bool alarmMaxTemp = false;
                 bool alarmMinHum = false;
 
-                string alSariM = "";
-                string alSariH = "";
-                string alSari1 = "";
+                string TempArrow2 = "";
+                string HumArrow = "";
+                string TempArrow = "";
 
-                string SariBenzerlik = "";
-                string SariBenzerlikHum = "";
+                string TempLimits = "";
+                string HumLimits = "";
 
                 bool temp1Mem = false;
                 bool hum1Mem = false;
@@ -475,7 +475,7 @@ namespace deneme
                     maxTemp = Convert.ToString(maxTemp1) + "," + Convert.ToString(maxTempFrac1);
                     maxTemp1 = Convert.ToDouble(maxTemp);
 
-                    SariBenzerlik = minTemp + " / " + maxTemp + " ºC";
+                    TempLimits = minTemp + " / " + maxTemp + " ºC";
                     temp1Mem = true;
                 }
 
@@ -488,7 +488,7 @@ namespace deneme
                     alarmMax1 = Convert.ToDouble(res[10]);
                     alarmMin1 = Convert.ToDouble(res[11]);
 
-                    SariBenzerlikHum = alarmMax1.ToString() + " / " + alarmMin1.ToString() + " %Rh";
+                    HumLimits = alarmMax1.ToString() + " / " + alarmMin1.ToString() + " %Rh";
                     hum1Mem = true;
                 }
 
@@ -502,12 +502,12 @@ namespace deneme
                         if (tempVal1 > maxTemp1)
                         {
                             alarmMaxTemp = true;
-                            alSari1 = "⇧";
+                            TempArrow = "⇧";
                         }
                         else if (tempVal1 < minTemp1)
                         {
                             alarmMaxTemp = true;
-                            alSari1 = "⇩";
+                            TempArrow = "⇩";
                         }
                     }
 
@@ -519,12 +519,12 @@ namespace deneme
                         if (numhum1 > alarmMin1)
                         {
                             alarmMinHum = true;
-                            alSariH = "⇧";
+                            HumArrow = "⇧";
                         }
                         else if (numhum1 < alarmMax1)
                         {
                             alarmMinHum = true;
-                            alSariH = "⇩";
+                            HumArrow = "⇩";
                         }
                     }
 
@@ -535,9 +535,9 @@ namespace deneme
                 if (sad1 == "?")
                 {
                     tempStr1 = "Sensör\r\nYok !";
-                    SariHum = "---";
-                    alSari1 = "";
-                    alSariH = "";
+                    humStr1 = "---";
+                    TempArrow = "";
+                    HumArrow = "";
                     alarmMaxTemp = false;
                     alarmMinHum = false;
                 }
@@ -546,9 +546,9 @@ namespace deneme
                 if (res[3] == "0")
                 {
                     tempStr1 = "Arayüz\r\nYok !";
-                    SariHum = "---";
-                    alSari1 = "";
-                    alSariH = "";
+                    humStr1 = "---";
+                    TempArrow = "";
+                    HumArrow = "";
                     alarmMaxTemp = false;
                     alarmMinHum = false;
                 }
@@ -561,41 +561,41 @@ namespace deneme
                 {
                     // All views for channel 1 pass TempHumZoneName1 and the matching ViewChN
                     // column. The channel number is passed as the last argument.
-                    CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                    CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                         dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "1");
                     if (Temp2Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "2");
                     }
                     if (Temp3Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "3");
                     }
                     if (Temp4Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "4");
                     }
                     if (Temp5Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "5");
                     }
                     if (Temp6Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "6");
                     }
                     if (Temp7Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "7");
                     }
                     if (Temp8Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + alSari1, SariHum + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
+                        CheckViewKanal(alarmMaxTemp, alarmMinHum, tempStr1 + TempArrow, humStr1 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName1"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "8");
                     }
                 }
@@ -604,7 +604,7 @@ namespace deneme
                 // select which stored alarm state this channel updates.
                 if (sad1 != "?")
                 {
-                    AlarmStartStopDatabase(alSari1, alSariH, DevName, ipCam, tempStr1 + " ºC", SariHum + " %Rh", SariBenzerlik, SariBenzerlikHum, alarmMaxTemp, alarmMinHum, "TempAlarmStopStart", "HumAlarmStopStart", dbdataset00.Rows[0]["TempHumZoneName1"].ToString());
+                    AlarmStartStopDatabase(TempArrow, HumArrow, DevName, deviceIp, tempStr1 + " ºC", humStr1 + " %Rh", TempLimits, HumLimits, alarmMaxTemp, alarmMinHum, "TempAlarmStopStart", "HumAlarmStopStart", dbdataset00.Rows[0]["TempHumZoneName1"].ToString());
                 }
 
 
@@ -612,7 +612,7 @@ namespace deneme
 
 
                 // Channel 2 repeats the channel 1 decoding using res[5], limits res[12]-res[15]
-                // and flag position 1 of res[26]. The temperature arrow is kept in alSariM.
+                // and flag position 1 of res[26]. The temperature arrow is kept in TempArrow2.
                 string sad2 = res[5].Substring(0, 1);
                 double numtemp1b = Convert.ToInt32(res[5].Substring(1, 2), 16);
                 double numtemp2b = Convert.ToInt32(res[5].Substring(3, 2), 16);
@@ -620,7 +620,7 @@ namespace deneme
                 double tempVal2 = Convert.ToDouble(tempStr2);
 
                 int numhum2 = Convert.ToInt32(res[5].Substring(5, 2), 16);
-                string KirmiziHum2 = Convert.ToString(numhum2);
+                string humStr2 = Convert.ToString(numhum2);
 
 
                 double minTemp12 = 0;
@@ -641,9 +641,9 @@ namespace deneme
 
                 // The shared label strings are reset so channel 1's limits cannot carry over when
                 // channel 2 has none.
-                alSariH = "";
-                SariBenzerlik = "";
-                SariBenzerlikHum = "";
+                HumArrow = "";
+                TempLimits = "";
+                HumLimits = "";
 
 
                 if (res[12].Trim() != "")
@@ -660,7 +660,7 @@ namespace deneme
                     maxTemp12 = Convert.ToDouble(maxTemp2);
 
                     temp2Mem2 = true;
-                    SariBenzerlik = minTemp2 + " / " + maxTemp2 + " ºC";
+                    TempLimits = minTemp2 + " / " + maxTemp2 + " ºC";
                 }
 
 
@@ -669,7 +669,7 @@ namespace deneme
                     alarmMax12 = Convert.ToDouble(res[14]);
                     alarmMin12 = Convert.ToDouble(res[15]);
 
-                    SariBenzerlikHum = alarmMax12.ToString() + " / " + alarmMin12.ToString() + " %Rh";
+                    HumLimits = alarmMax12.ToString() + " / " + alarmMin12.ToString() + " %Rh";
                     hum2Mem = true;
                 }
 
@@ -680,12 +680,12 @@ namespace deneme
                         if (tempVal2 > maxTemp12)
                         {
                             alarmMaxTemp2 = true;
-                            alSariM = "⇧";
+                            TempArrow2 = "⇧";
                         }
                         else if (tempVal2 < minTemp12)
                         {
                             alarmMaxTemp2 = true;
-                            alSariM = "⇩";
+                            TempArrow2 = "⇩";
                         }
                     }
 
@@ -694,12 +694,12 @@ namespace deneme
                         if (numhum2 > alarmMin12)
                         {
                             alarmMinHum2 = true;
-                            alSariH = "⇧";
+                            HumArrow = "⇧";
                         }
                         else if (numhum2 < alarmMax12)
                         {
                             alarmMinHum2 = true;
-                            alSariH = "⇩";
+                            HumArrow = "⇩";
                         }
                     }
                 }
@@ -707,9 +707,9 @@ namespace deneme
                 if (sad2 == "?")
                 {
                     tempStr2 = "Sensör\r\nYok !";
-                    KirmiziHum2 = "---";
-                    alSariM = "";
-                    alSariH = "";
+                    humStr2 = "---";
+                    TempArrow2 = "";
+                    HumArrow = "";
 
                     alarmMaxTemp2 = false;
                     alarmMinHum2 = false;
@@ -718,63 +718,63 @@ namespace deneme
                 if (res[3] == "0")
                 {
                     tempStr2 = "Arayüz\r\nYok !";
-                    KirmiziHum2 = "---";
-                    alSariM = "";
-                    alSariH = "";
+                    humStr2 = "---";
+                    TempArrow2 = "";
+                    HumArrow = "";
                     alarmMaxTemp2 = false;
                     alarmMinHum2 = false;
                 }
 
                 if (tabControl1.SelectedIndex == 1)
                 {
-                    CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                    CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                         dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "1");
                     if (Temp2Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "2");
                     }
                     if (Temp3Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "3");
                     }
                     if (Temp4Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "4");
                     }
                     if (Temp5Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "5");
                     }
                     if (Temp6Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "6");
                     }
                     if (Temp7Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "7");
                     }
                     if (Temp8Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + alSariM, KirmiziHum2 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
+                        CheckViewKanal(alarmMaxTemp2, alarmMinHum2, tempStr2 + TempArrow2, humStr2 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName2"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "8");
                     }
                 }
 
                 if (sad2 != "?")
                 {
-                    AlarmStartStopDatabase(alSariM, alSariH, DevName, ipCam, tempStr2 + " ºC", KirmiziHum2 + " %Rh", SariBenzerlik, SariBenzerlikHum, alarmMaxTemp2, alarmMinHum2, "TempAlarmStopStart2", "HumAlarmStopStart2", dbdataset00.Rows[0]["TempHumZoneName2"].ToString());
+                    AlarmStartStopDatabase(TempArrow2, HumArrow, DevName, deviceIp, tempStr2 + " ºC", humStr2 + " %Rh", TempLimits, HumLimits, alarmMaxTemp2, alarmMinHum2, "TempAlarmStopStart2", "HumAlarmStopStart2", dbdataset00.Rows[0]["TempHumZoneName2"].ToString());
                 }
 
 
 
                 // Channel 3 uses res[6], limits res[16]-res[19] and flag position 2 of res[26]. It
-                // reuses alSari1, which is cleared first.
+                // reuses TempArrow, which is cleared first.
                 string sad3 = res[6].Substring(0, 1);
                 double numtemp1c = Convert.ToInt32(res[6].Substring(1, 2), 16);
                 double numtemp2c = Convert.ToInt32(res[6].Substring(3, 2), 16);
@@ -782,7 +782,7 @@ namespace deneme
                 double tempVal3 = Convert.ToDouble(tempStr3);
 
                 int numhum3 = Convert.ToInt32(res[6].Substring(5, 2), 16);
-                string MaviHum3 = Convert.ToString(numhum3);
+                string humStr3 = Convert.ToString(numhum3);
 
                 double minTemp13 = 0;
                 double minTemp23 = 0;
@@ -800,10 +800,10 @@ namespace deneme
                 bool temp3Mem = false;
                 bool hum3Mem = false;
 
-                alSari1 = "";
-                alSariH = "";
-                SariBenzerlik = "";
-                SariBenzerlikHum = "";
+                TempArrow = "";
+                HumArrow = "";
+                TempLimits = "";
+                HumLimits = "";
 
 
                 if (res[16].Trim() != "")
@@ -819,7 +819,7 @@ namespace deneme
                     maxTemp3 = Convert.ToString(maxTemp13) + "," + Convert.ToString(maxTemp23);
                     maxTemp13 = Convert.ToDouble(maxTemp3);
 
-                    SariBenzerlik = minTemp3 + " / " + maxTemp3 + " ºC";
+                    TempLimits = minTemp3 + " / " + maxTemp3 + " ºC";
                     temp3Mem = true;
                 }
 
@@ -830,7 +830,7 @@ namespace deneme
                     alarmMax13 = Convert.ToDouble(res[18]);
                     alarmMin13 = Convert.ToDouble(res[19]);
 
-                    SariBenzerlikHum = alarmMax13.ToString() + " / " + alarmMin13.ToString() + " %Rh";
+                    HumLimits = alarmMax13.ToString() + " / " + alarmMin13.ToString() + " %Rh";
                     hum3Mem = true;
                 }
 
@@ -841,12 +841,12 @@ namespace deneme
                         if (tempVal3 > maxTemp13)
                         {
                             alarmMaxTemp3 = true;
-                            alSari1 = "⇧";
+                            TempArrow = "⇧";
                         }
                         else if (tempVal3 < minTemp13)
                         {
                             alarmMaxTemp3 = true;
-                            alSari1 = "⇩";
+                            TempArrow = "⇩";
                         }
                     }
 
@@ -855,12 +855,12 @@ namespace deneme
                         if (numhum3 > alarmMin13)
                         {
                             alarmMinHum3 = true;
-                            alSariH = "⇧";
+                            HumArrow = "⇧";
                         }
                         else if (numhum3 < alarmMax13)
                         {
                             alarmMinHum3 = true;
-                            alSariH = "⇩";
+                            HumArrow = "⇩";
                         }
                     }
 
@@ -869,9 +869,9 @@ namespace deneme
                 if (sad3 == "?")
                 {
                     tempStr3 = "Sensör\r\nYok !";
-                    MaviHum3 = "---";
-                    alSari1 = "";
-                    alSariH = "";
+                    humStr3 = "---";
+                    TempArrow = "";
+                    HumArrow = "";
                     alarmMaxTemp3 = false;
                     alarmMinHum3 = false;
                 }
@@ -879,9 +879,9 @@ namespace deneme
                 if (res[3] == "0")
                 {
                     tempStr3 = "Arayüz\r\nYok !";
-                    MaviHum3 = "---";
-                    alSari1 = "";
-                    alSariH = "";
+                    humStr3 = "---";
+                    TempArrow = "";
+                    HumArrow = "";
                     alarmMaxTemp3 = false;
                     alarmMinHum3 = false;
                 }
@@ -889,48 +889,48 @@ namespace deneme
 
                 if (tabControl1.SelectedIndex == 1)
                 {
-                    CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                    CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh1"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                         dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "1");
                     if (Temp2Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh2"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "2");
                     }
                     if (Temp3Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh3"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "3");
                     }
                     if (Temp4Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh4"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "4");
                     }
                     if (Temp5Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh5"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "5");
                     }
                     if (Temp6Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh6"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "6");
                     }
                     if (Temp7Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh7"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "7");
                     }
                     if (Temp8Font != 0)
                     {
-                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + alSari1, MaviHum3 + alSariH, SariBenzerlik, SariBenzerlikHum, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
+                        CheckViewKanal(alarmMaxTemp3, alarmMinHum3, tempStr3 + TempArrow, humStr3 + HumArrow, TempLimits, HumLimits, dbdataset00.Rows[0]["ViewCh8"].ToString(), dbdataset00.Rows[0]["TempHumZoneName3"].ToString(),
                             dbdataset00.Rows[0]["DeviceName"].ToString(), dbdataset00.Rows[0]["DeviceType"].ToString(), "8");
                     }
                 }
 
                 if (sad3 != "?")
                 {
-                    AlarmStartStopDatabase(alSari1, alSariH, DevName, ipCam, tempStr3 + " ºC", MaviHum3 + " %Rh", SariBenzerlik, SariBenzerlikHum, alarmMaxTemp3, alarmMinHum3, "TempAlarmStopStart3", "HumAlarmStopStart3", dbdataset00.Rows[0]["TempHumZoneName3"].ToString());
+                    AlarmStartStopDatabase(TempArrow, HumArrow, DevName, deviceIp, tempStr3 + " ºC", humStr3 + " %Rh", TempLimits, HumLimits, alarmMaxTemp3, alarmMinHum3, "TempAlarmStopStart3", "HumAlarmStopStart3", dbdataset00.Rows[0]["TempHumZoneName3"].ToString());
                 }
 
                 // AutoSetClock is parsed as "True"/"False" text. A NULL value becomes an empty

@@ -100,8 +100,8 @@ namespace deneme
 
             // Column 5 of the selected grid row holds the connection state; "0" or an empty cell
             // means the device is not connected and nothing is sent.
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -185,8 +185,8 @@ namespace deneme
         private void label91_Click(object sender, EventArgs e)
         {
             // Port Numarası
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -226,8 +226,8 @@ namespace deneme
         private void label87_Click(object sender, EventArgs e)
         {
             // Sıcaklık C/F
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -242,8 +242,8 @@ namespace deneme
         private void label93_Click(object sender, EventArgs e)
         {
             // IP  
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -280,8 +280,8 @@ namespace deneme
         private void label85_Click(object sender, EventArgs e)
         {
             // Master Şifre
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -323,8 +323,8 @@ namespace deneme
         {
             // tarih Saat 
 
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -393,8 +393,8 @@ namespace deneme
         private void label80_Click(object sender, EventArgs e)
         {
             // Mac Adresi
-            string EyselV = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (EyselV == "0" | EyselV == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -449,8 +449,8 @@ namespace deneme
         // Aktif/Pasif Butonu
         private void button19_Click(object sender, EventArgs e)
         { 
-            string keypadOn = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if (keypadOn == "0" | keypadOn == "")
+            string state = System.Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if (state == "0" | state == "")
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

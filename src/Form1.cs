@@ -73,7 +73,7 @@ namespace deneme
         Point mouse_poz;
         TcpListener[] listener = new TcpListener[0];
         TcpClient[] client = new TcpClient[0];
-        Bitmap flag;
+        Bitmap chart;
         Color TempBackColor = Color.White;
         Color TempForeColor = Color.Black;
         Color HumBackColor = Color.White;
