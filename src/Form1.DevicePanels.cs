@@ -20,18 +20,17 @@ namespace deneme
 			// The database stores the combo index as text, not milliseconds. Anything that reads
 			// TimeOut back must map it with the same 1000 + index * 500 rule used below.
 			int CToCTimeOut = comboBox18.SelectedIndex;
-			SqlConnection Data_Locate = new SqlConnection(ConnectionStr);
-			string Connect_Exam_Data = "";
-			Connect_Exam_Data = "Update TempHumParameter set TimeOut=@TimeOut";
+			SqlConnection connection = new SqlConnection(ConnectionStr);
+			string Sql = "Update TempHumParameter set TimeOut=@TimeOut";
 
-			SqlCommand goto_Data_Locate = new SqlCommand(Connect_Exam_Data, Data_Locate);
+			SqlCommand command = new SqlCommand(Sql, connection);
 
-			goto_Data_Locate.Parameters.Add("@TimeOut", System.Data.SqlDbType.NVarChar).Value = Convert.ToString(CToCTimeOut);
-			Data_Locate.Open();
-			goto_Data_Locate.ExecuteNonQuery();
-			Data_Locate.Close();
-			Data_Locate.Dispose();
-			goto_Data_Locate.Dispose();
+			command.Parameters.Add("@TimeOut", System.Data.SqlDbType.NVarChar).Value = Convert.ToString(CToCTimeOut);
+			connection.Open();
+			command.ExecuteNonQuery();
+			connection.Close();
+			connection.Dispose();
+			command.Dispose();
 			// Every pooled connection is dropped after each save, so the next query opens a fresh
 			// physical connection.
 			SqlConnection.ClearAllPools();
@@ -47,19 +46,17 @@ namespace deneme
 			// The stored value is the raw index, and the same index drives the timer period below.
 			// Both must change together if the list items change.
 			int TimeInterval = comboBox1.SelectedIndex;
-			SqlConnection Data_Locate = new SqlConnection(ConnectionStr);
-			string Connect_Exam_Data = "";
+			SqlConnection connection = new SqlConnection(ConnectionStr);
+			string Sql = "Update TempHumParameter set TimeInterval=@TimeInterval";
 
-			Connect_Exam_Data = "Update TempHumParameter set TimeInterval=@TimeInterval";
+			SqlCommand command = new SqlCommand(Sql, connection);
 
-			SqlCommand goto_Data_Locate = new SqlCommand(Connect_Exam_Data, Data_Locate);
-
-			goto_Data_Locate.Parameters.Add("@TimeInterval", System.Data.SqlDbType.NVarChar).Value = Convert.ToString(TimeInterval);
-			Data_Locate.Open();
-			goto_Data_Locate.ExecuteNonQuery();
-			Data_Locate.Close();
-			Data_Locate.Dispose();
-			goto_Data_Locate.Dispose();
+			command.Parameters.Add("@TimeInterval", System.Data.SqlDbType.NVarChar).Value = Convert.ToString(TimeInterval);
+			connection.Open();
+			command.ExecuteNonQuery();
+			connection.Close();
+			connection.Dispose();
+			command.Dispose();
 			SqlConnection.ClearAllPools();
 			// The timer is stopped before its Interval changes and started again afterwards. The
 			// next tick therefore comes a full new period after the change, not on the old
@@ -373,7 +370,7 @@ namespace deneme
 						// caller breaks this match.
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149A.Font = new System.Drawing.Font("Verdana", (float)(Temp1Font/2), System.Drawing.FontStyle.Bold);
+							label149A.Font = new System.Drawing.Font("Verdana", Temp1Font/2, System.Drawing.FontStyle.Bold);
 							label149A.BackColor = TempAlarmBackColor;
 							label151A.BackColor = HumAlarmBackColor;
 							label149A.ForeColor = TempAlarmForeColor;
@@ -381,7 +378,7 @@ namespace deneme
 						}
 						else
 						{
-							label149A.Font = new System.Drawing.Font("Verdana", (float)Temp1Font, System.Drawing.FontStyle.Bold);
+							label149A.Font = new System.Drawing.Font("Verdana", Temp1Font, System.Drawing.FontStyle.Bold);
 							label149A.BackColor = TempBackColor;
 							label151A.BackColor = HumBackColor;
 							label149A.ForeColor = TempForeColor;
@@ -425,7 +422,7 @@ namespace deneme
 						label153B.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149B.Font = new System.Drawing.Font("Verdana", (float)(Temp2Font/2), System.Drawing.FontStyle.Bold);
+							label149B.Font = new System.Drawing.Font("Verdana", Temp2Font/2, System.Drawing.FontStyle.Bold);
 							label149B.BackColor = TempAlarmBackColor;
 							label151B.BackColor = HumAlarmBackColor;
 							label149B.ForeColor = TempAlarmForeColor;
@@ -433,7 +430,7 @@ namespace deneme
 						}
 						else
 						{
-							label149B.Font = new System.Drawing.Font("Verdana", (float)Temp2Font, System.Drawing.FontStyle.Bold);
+							label149B.Font = new System.Drawing.Font("Verdana", Temp2Font, System.Drawing.FontStyle.Bold);
 							label149B.BackColor = TempBackColor;
 							label151B.BackColor = HumBackColor;
 							label149B.ForeColor = TempForeColor;
@@ -471,7 +468,7 @@ namespace deneme
 						label153C.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149C.Font = new System.Drawing.Font("Verdana", (float)(Temp3Font/2), System.Drawing.FontStyle.Bold);
+							label149C.Font = new System.Drawing.Font("Verdana", Temp3Font/2, System.Drawing.FontStyle.Bold);
 							label149C.BackColor = TempAlarmBackColor;
 							label151C.BackColor = HumAlarmBackColor;
 							label149C.ForeColor = TempAlarmForeColor;
@@ -479,7 +476,7 @@ namespace deneme
 						}
 						else
 						{
-							label149C.Font = new System.Drawing.Font("Verdana", (float)Temp3Font, System.Drawing.FontStyle.Bold);
+							label149C.Font = new System.Drawing.Font("Verdana", Temp3Font, System.Drawing.FontStyle.Bold);
 							label149C.BackColor = TempBackColor;
 							label151C.BackColor = HumBackColor;
 							label149C.ForeColor = TempForeColor;
@@ -517,7 +514,7 @@ namespace deneme
 						label153D.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149D.Font = new System.Drawing.Font("Verdana", (float)(Temp4Font/2), System.Drawing.FontStyle.Bold);
+							label149D.Font = new System.Drawing.Font("Verdana", Temp4Font/2, System.Drawing.FontStyle.Bold);
 							label149D.BackColor = TempAlarmBackColor;
 							label151D.BackColor = HumAlarmBackColor;
 							label149D.ForeColor = TempAlarmForeColor;
@@ -525,7 +522,7 @@ namespace deneme
 						}
 						else
 						{
-							label149D.Font = new System.Drawing.Font("Verdana", (float)Temp4Font, System.Drawing.FontStyle.Bold);
+							label149D.Font = new System.Drawing.Font("Verdana", Temp4Font, System.Drawing.FontStyle.Bold);
 							label149D.BackColor = TempBackColor;
 							label151D.BackColor = HumBackColor;
 							label149D.ForeColor = TempForeColor;
@@ -563,7 +560,7 @@ namespace deneme
 						label153E.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149E.Font = new System.Drawing.Font("Verdana", (float)(Temp5Font/2), System.Drawing.FontStyle.Bold);
+							label149E.Font = new System.Drawing.Font("Verdana", Temp5Font/2, System.Drawing.FontStyle.Bold);
 							label149E.BackColor = TempAlarmBackColor;
 							label151E.BackColor = HumAlarmBackColor;
 							label149E.ForeColor = TempAlarmForeColor;
@@ -571,7 +568,7 @@ namespace deneme
 						}
 						else
 						{
-							label149E.Font = new System.Drawing.Font("Verdana", (float)Temp5Font, System.Drawing.FontStyle.Bold);
+							label149E.Font = new System.Drawing.Font("Verdana", Temp5Font, System.Drawing.FontStyle.Bold);
 							label149E.BackColor = TempBackColor;
 							label151E.BackColor = HumBackColor;
 							label149E.ForeColor = TempForeColor;
@@ -609,7 +606,7 @@ namespace deneme
 						label153F.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149F.Font = new System.Drawing.Font("Verdana", (float)(Temp6Font/2), System.Drawing.FontStyle.Bold);
+							label149F.Font = new System.Drawing.Font("Verdana", Temp6Font/2, System.Drawing.FontStyle.Bold);
 							label149F.BackColor = TempAlarmBackColor;
 							label151F.BackColor = HumAlarmBackColor;
 							label149F.ForeColor = TempAlarmForeColor;
@@ -617,7 +614,7 @@ namespace deneme
 						}
 						else
 						{
-							label149F.Font = new System.Drawing.Font("Verdana", (float)Temp6Font, System.Drawing.FontStyle.Bold);
+							label149F.Font = new System.Drawing.Font("Verdana", Temp6Font, System.Drawing.FontStyle.Bold);
 							label149F.BackColor = TempBackColor;
 							label151F.BackColor = HumBackColor;
 							label149F.ForeColor = TempForeColor;
@@ -655,7 +652,7 @@ namespace deneme
 						label153G.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149G.Font = new System.Drawing.Font("Verdana", (float)(Temp7Font/2), System.Drawing.FontStyle.Bold);
+							label149G.Font = new System.Drawing.Font("Verdana", Temp7Font/2, System.Drawing.FontStyle.Bold);
 							label149G.BackColor = TempAlarmBackColor;
 							label151G.BackColor = HumAlarmBackColor;
 							label149G.ForeColor = TempAlarmForeColor;
@@ -663,7 +660,7 @@ namespace deneme
 						}
 						else
 						{
-							label149G.Font = new System.Drawing.Font("Verdana", (float)Temp7Font, System.Drawing.FontStyle.Bold);
+							label149G.Font = new System.Drawing.Font("Verdana", Temp7Font, System.Drawing.FontStyle.Bold);
 							label149G.BackColor = TempBackColor;
 							label151G.BackColor = HumBackColor;
 							label149G.ForeColor = TempForeColor;
@@ -701,7 +698,7 @@ namespace deneme
 						label153H.Text = dEventTempMem;
 						if (InsTempString == "Sensör\r\nYok !" | InsTempString == "Arayüz\r\nYok !")
 						{
-							label149H.Font = new System.Drawing.Font("Verdana", (float)(Temp8Font/2), System.Drawing.FontStyle.Bold);
+							label149H.Font = new System.Drawing.Font("Verdana", Temp8Font/2, System.Drawing.FontStyle.Bold);
 							label149H.BackColor = TempAlarmBackColor;
 							label151H.BackColor = HumAlarmBackColor;
 							label149H.ForeColor = TempAlarmForeColor;
@@ -709,7 +706,7 @@ namespace deneme
 						}
 						else
 						{
-							label149H.Font = new System.Drawing.Font("Verdana", (float)Temp8Font, System.Drawing.FontStyle.Bold);
+							label149H.Font = new System.Drawing.Font("Verdana", Temp8Font, System.Drawing.FontStyle.Bold);
 							label149H.BackColor = TempBackColor;
 							label151H.BackColor = HumBackColor;
 							label149H.ForeColor = TempForeColor;

@@ -371,35 +371,35 @@ namespace deneme
             pictureBox10.Height = dataGridView7.Height;
             // The bitmap size follows the primary screen, not the picture box, so the drawing is
             // clipped or padded when the form size differs.
-            flag = new Bitmap(Screen.PrimaryScreen.Bounds.Width - 400, Screen.PrimaryScreen.Bounds.Height - 295, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
-            Graphics draw = Graphics.FromImage(flag);
+            chart = new Bitmap(Screen.PrimaryScreen.Bounds.Width - 400, Screen.PrimaryScreen.Bounds.Height - 295, System.Drawing.Imaging.PixelFormat.Format32bppRgb);
+            Graphics draw = Graphics.FromImage(chart);
             FontFamily fontFamily = new FontFamily("Verdana");
             Font font = new Font(fontFamily, 12, FontStyle.Regular, GraphicsUnit.Pixel);
             SolidBrush dGray = new SolidBrush(Color.Gray);
-            SolidBrush sk = new SolidBrush(Color.Cyan);
+            SolidBrush cyanBrush = new SolidBrush(Color.Cyan);
             // The scale starts at 120 with its first label at y=27 and drops 10 units per 20
             // pixels, so one unit is 2 pixels, the same factor as the d * 2 used for bar heights
             // below.
-            int n = 120, my = 27, mx = 5, xdegerimiz = pictureBox10.Width - 50;
-            double lyaz = 0;
+            int n = 120, my = 27, mx = 5, rightEdge = pictureBox10.Width - 50;
+            double zeroLineY = 0;
             if (comboBox24.SelectedIndex == 0)
             {
-                draw.DrawString("°C", font, sk, new Point(xdegerimiz + 10, 10));
+                draw.DrawString("°C", font, cyanBrush, new Point(rightEdge + 10, 10));
                 draw.DrawString("°C     " + dataGridView6.CurrentRow.Cells[0].Value?.ToString() + " " +
                     comboBox22.Text + " " + comboBox24.Text + " Grafiği  " + dateTimePicker6.Value.ToShortDateString() +" "
                     +dateTimePicker5.Value.ToLongTimeString() +" / "  +dateTimePicker8.Value.ToShortDateString ()
-                    +" "+ dateTimePicker7.Value.ToLongTimeString(), font, sk, new Point(12, 10));
+                    +" "+ dateTimePicker7.Value.ToLongTimeString(), font, cyanBrush, new Point(12, 10));
             }
             else
             {
-                draw.DrawString("%Rh", font, sk, new Point(xdegerimiz, 10));
+                draw.DrawString("%Rh", font, cyanBrush, new Point(rightEdge, 10));
                 draw.DrawString("%Rh    " + dataGridView6.CurrentRow.Cells[0].Value?.ToString() + " " +
                     comboBox22.Text + " " + comboBox24.Text + " Grafiği  " + dateTimePicker6.Value.ToShortDateString() + " "
                     + dateTimePicker5.Value.ToLongTimeString() + " / " + dateTimePicker8.Value.ToShortDateString()
-                    + " " + dateTimePicker7.Value.ToLongTimeString(), font, sk, new Point(4, 10));
+                    + " " + dateTimePicker7.Value.ToLongTimeString(), font, cyanBrush, new Point(4, 10));
             }
             // This draws 17 grid lines labelled 120 down to -40, with labels on both the left and
-            // right edges. The zero line is drawn in yellow and its y position is kept in lyaz.
+            // right edges. The zero line is drawn in yellow and its y position is kept in zeroLineY.
             for (int t = 0; t < 17; t++)
             {
                 // The label x position shifts as the digit count changes. It stays at 5 for 120 to
@@ -411,15 +411,15 @@ namespace deneme
                 if (n == 0)
                 {
                     mx = 22;
-                    lyaz = my;
+                    zeroLineY = my;
                     draw.DrawString(n.ToString(), font, dGray, new Point(mx, my));
-                    draw.DrawString(n.ToString(), font, dGray, new Point(mx + xdegerimiz, my));
+                    draw.DrawString(n.ToString(), font, dGray, new Point(mx + rightEdge, my));
                     draw.FillRectangle(Brushes.Yellow, 50, my + 7, pictureBox10.Width - 105, 1);
                 }
                 else
                 {
                     draw.DrawString(n.ToString(), font, dGray, new Point(mx, my));
-                    draw.DrawString(n.ToString(), font, dGray, new Point(mx + xdegerimiz, my));
+                    draw.DrawString(n.ToString(), font, dGray, new Point(mx + rightEdge, my));
                     draw.FillRectangle(Brushes.Gray, 50, my + 7, pictureBox10.Width - 105, 1);
                 }
                 n = n - 10;
@@ -435,58 +435,58 @@ namespace deneme
             {
                 if (dataGridView7.Rows[i].Selected == true)
                 {
-                    string st = Convert.ToString(dataGridView7.Rows[i].Cells[1].Value);
+                    string valueText = Convert.ToString(dataGridView7.Rows[i].Cells[1].Value);
                     if (comboBox24.SelectedIndex == 1)
-                        st = Convert.ToString(dataGridView7.Rows[i].Cells[2].Value);
-                    bool ft = false;
-                    int sn = 0;
-                    // The zero line's label sits at lyaz, which is 27 + 12 * 20 = 267, and its
+                        valueText = Convert.ToString(dataGridView7.Rows[i].Cells[2].Value);
+                    bool negative = false;
+                    int barTop = 0;
+                    // The zero line's label sits at zeroLineY, which is 27 + 12 * 20 = 267, and its
                     // grid line is drawn 7 pixels lower, so bars start from 274.
-                    int zeromylen = Convert.ToInt32(lyaz) + 7;
-                    if (st != "")
+                    int zeroBarY = Convert.ToInt32(zeroLineY) + 7;
+                    if (valueText != "")
                     {
-                        if (st.Substring(0, 1) == "-")
+                        if (valueText.Substring(0, 1) == "-")
                         {
-                            st = st.Substring(1, st.Length - 1);
-                            ft = true;
+                            valueText = valueText.Substring(1, valueText.Length - 1);
+                            negative = true;
                         }
-                        st = st.Replace("⇧", " ");
-                        st = st.Replace("⇩", " ");
-                        st = st.Replace("  ", " ");
-                        string[] s = st.Split(' ');
+                        valueText = valueText.Replace("⇧", " ");
+                        valueText = valueText.Replace("⇩", " ");
+                        valueText = valueText.Replace("  ", " ");
+                        string[] s = valueText.Split(' ');
                         double d = Convert.ToDouble(s[0]);
                         // The height is 2 pixels per unit. A reading of 25.5 gives
                         // Convert.ToInt32(51.0) = 51, so a positive bar spans y 223 to 274.
-                        int yk = Convert.ToInt32(d * 2);
-                        if (ft == true)
+                        int barHeight = Convert.ToInt32(d * 2);
+                        if (negative == true)
                         {
                             // A negative value has its sign stripped above, so the bar starts at
                             // the zero line and grows downward by the same 2 pixels per unit.
-                            sn = zeromylen;
-                            yk = Convert.ToInt32(d * 2);
+                            barTop = zeroBarY;
+                            barHeight = Convert.ToInt32(d * 2);
                         }
                         else
                         {
-                            sn = zeromylen - Convert.ToInt32(d * 2);
+                            barTop = zeroBarY - Convert.ToInt32(d * 2);
                         }
-                        draw.FillRectangle(Brushes.Red, mx - 5, sn, 10, yk);
+                        draw.FillRectangle(Brushes.Red, mx - 5, barTop, 10, barHeight);
                         DateTime dt = DateTime.Parse(Convert.ToString(dataGridView7.Rows[i].Cells[5].Value));
-                        string tt = Convert.ToString(dt.ToShortDateString()) + " " + Convert.ToString(dt.ToShortTimeString());
-                        StringFormat FarkliS1 = new StringFormat();
-                        FarkliS1.Alignment = StringAlignment.Center;
-                        FarkliS1.LineAlignment = StringAlignment.Center;
-                        FarkliS1.FormatFlags = StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
-                        RectangleF recf1 = new RectangleF(mx, my, 0, 0);
-                        draw.DrawString(tt, font, Brushes.DimGray, recf1, FarkliS1);
-                        if (ft == true)
+                        string dateText = dt.ToShortDateString() + " " + dt.ToShortTimeString();
+                        StringFormat verticalFormat = new StringFormat();
+                        verticalFormat.Alignment = StringAlignment.Center;
+                        verticalFormat.LineAlignment = StringAlignment.Center;
+                        verticalFormat.FormatFlags = StringFormatFlags.DirectionRightToLeft | StringFormatFlags.DirectionVertical;
+                        RectangleF dateBox = new RectangleF(mx, my, 0, 0);
+                        draw.DrawString(dateText, font, Brushes.DimGray, dateBox, verticalFormat);
+                        if (negative == true)
                         {
-                            RectangleF recf3 = new RectangleF(mx, my - 165, 0, 0);
-                            draw.DrawString(st, font, Brushes.Gainsboro, recf3, FarkliS1);
+                            RectangleF valueBox = new RectangleF(mx, my - 165, 0, 0);
+                            draw.DrawString(valueText, font, Brushes.Gainsboro, valueBox, verticalFormat);
                         }
                         else
                         {
-                            RectangleF recf3 = new RectangleF(mx, my - 110, 0, 0);
-                            draw.DrawString(st, font, Brushes.Gainsboro, recf3, FarkliS1);
+                            RectangleF valueBox = new RectangleF(mx, my - 110, 0, 0);
+                            draw.DrawString(valueText, font, Brushes.Gainsboro, valueBox, verticalFormat);
                         }
                         // Each bar takes 17 pixels starting at x=58. At the 51-row limit the last
                         // bar sits at 58 + 50 * 17 = 908.
@@ -497,8 +497,8 @@ namespace deneme
             // The PNG is written into the BackUp folder under the startup path and named after the
             // selected report type. Running the same report type again replaces the earlier file.
             System.IO.Directory.CreateDirectory(Application.StartupPath + @"\BackUp");
-            flag.Save(Application.StartupPath + @"\BackUp\" + comboBox22.Text + " Grafiği.png", System.Drawing.Imaging.ImageFormat.Png);
-            pictureBox10.Image = flag;
+            chart.Save(Application.StartupPath + @"\BackUp\" + comboBox22.Text + " Grafiği.png", System.Drawing.Imaging.ImageFormat.Png);
+            pictureBox10.Image = chart;
             pictureBox10.Visible = true;
             button28.BackgroundImage = new Bitmap(IXRENEX.Properties.Resources._1147);
             toolTip1.SetToolTip(button28, "Grafiği Kapat");
@@ -508,8 +508,8 @@ namespace deneme
         {
             // Cell 5 being "0" or empty is treated as the device not being connected, and no
             // command is queued.
-            string Command = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
-            if ((Command == "0") | (Command == ""))
+            string state = Convert.ToString(dataGridView1.CurrentRow.Cells[5].Value);
+            if ((state == "0") | (state == ""))
             {
                 MessageBox.Show("Seçili Cihaz Bağlı Değil !", "Isı Nem Takip Sistemi", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 return;

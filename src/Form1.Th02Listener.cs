@@ -277,8 +277,8 @@ namespace deneme
                                 label115.BackColor = Color.Red;
                             }
 
-                            label112.Text = Convert.ToString(DateTime.Now.ToShortDateString());
-                            label111.Text = Convert.ToString(DateTime.Now.ToLongTimeString());
+                            label112.Text = DateTime.Now.ToShortDateString();
+                            label111.Text = DateTime.Now.ToLongTimeString();
                             textBox68.Text = TempMem_;
                             textBox69.Text = HumMem_;
                             string[] List_Now = TempMem_.Split('/');
@@ -673,17 +673,17 @@ namespace deneme
                     Port = "0" + Port;
                 }
 
-                string IP__ = ((IPEndPoint)client[Socket_Number].Client.RemoteEndPoint).Address.ToString();
-                this.BeginInvoke(new StringSubPointer(TH02_IP_control), new object[] { IP__ + (char)2 + Port });
+                string clientIp = ((IPEndPoint)client[Socket_Number].Client.RemoteEndPoint).Address.ToString();
+                this.BeginInvoke(new StringSubPointer(TH02_IP_control), new object[] { clientIp + (char)2 + Port });
                 client[Socket_Number].ReceiveTimeout = 10000;
                 NetworkStream networkStream = client[Socket_Number].GetStream();
                 byte[] received_Data = new byte[1024];
-                int int_albinoleffin = networkStream.Read(received_Data, 0, received_Data.Length);
-                while (int_albinoleffin != 0)
+                int bytesRead = networkStream.Read(received_Data, 0, received_Data.Length);
+                while (bytesRead != 0)
                 {
                     bool Time_Send = false;
                     byte[] SendTime = System.Text.Encoding.ASCII.GetBytes("MACRC:000000");
-                    string received_Data_String = System.Text.Encoding.UTF8.GetString(received_Data, 0, int_albinoleffin);
+                    string received_Data_String = System.Text.Encoding.UTF8.GetString(received_Data, 0, bytesRead);
                     this.BeginInvoke(new StringSubPointer(TH02_Come), new object[] { received_Data_String + (char)2 + Port });
 
                     // The grid belongs to the UI thread, so the row's pending command is taken there.
@@ -758,7 +758,7 @@ namespace deneme
                         networkStream.Write(send_Date, 0, send_Date.Length);
                         DeviceDate = "";
                     }
-                    int_albinoleffin = networkStream.Read(received_Data, 0, received_Data.Length);
+                    bytesRead = networkStream.Read(received_Data, 0, received_Data.Length);
                 }
             }
             catch (Exception)
