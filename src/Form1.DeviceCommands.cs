@@ -347,15 +347,15 @@ namespace deneme
                         // when no humidity limits are given. If no temperature limits are given,
                         // the eight leading spaces are kept.
                         string ds = "        FFFF";
-                        double t00;
-                        double t44;
+                        double lowLimit;
+                        double highLimit;
                         // Temperatures are handled if either box has text. An empty box then fails
                         // to parse and shows the error.
                         if (textBox67.Text != "" | textBox66.Text != "")
                         {
                             try
                             {
-                                t00 = Convert.ToDouble(textBox67.Text);
+                                lowLimit = Convert.ToDouble(textBox67.Text);
                             }
                             catch
                             {
@@ -365,23 +365,23 @@ namespace deneme
                                 return;
                             }
 
-                            string zz = Convert.ToString(textBox67.Text);
-                            string[] hab = zz.Split(',');
-                            if (hab.Length > 1)
+                            string limitText = textBox67.Text;
+                            string[] limitParts = limitText.Split(',');
+                            if (limitParts.Length > 1)
                             {
-                                if (hab[1] == "")
+                                if (limitParts[1] == "")
                                 {
-                                    zz += "0";
+                                    limitText += "0";
                                 }
                             }
                             else
                             {
-                                zz += ",0";
+                                limitText += ",0";
                             }
                             // More than 5 characters, such as "125,55", is rejected here.
-                            while (zz.Length != 5)
+                            while (limitText.Length != 5)
                             {
-                                if (zz.Length > 5)
+                                if (limitText.Length > 5)
                                 {
                                     System.Windows.Forms.MessageBox.Show("Yanlış Isı Değeri !", "Isı Nem Takip Sistemi",
                                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -390,22 +390,22 @@ namespace deneme
                                 }
                                 // For negatives a zero is inserted after the minus sign, so the
                                 // sign stays in front.
-                                if (zz.Substring(0, 1) == "-")
+                                if (limitText.Substring(0, 1) == "-")
                                 {
-                                    zz = zz.Substring(1, zz.Length - 1);
-                                    zz = "-0" + zz;
+                                    limitText = limitText.Substring(1, limitText.Length - 1);
+                                    limitText = "-0" + limitText;
                                 }
                                 else
                                 {
-                                    zz = "0" + zz;
+                                    limitText = "0" + limitText;
                                 }
                             }
 
-                            ds = zz.Replace(",", "");
+                            ds = limitText.Replace(",", "");
 
                             try
                             {
-                                t44 = Convert.ToDouble(textBox66.Text);
+                                highLimit = Convert.ToDouble(textBox66.Text);
                             }
                             catch
                             {
@@ -415,47 +415,47 @@ namespace deneme
                                 return;
                             }
 
-                            zz = Convert.ToString(textBox66.Text);
-                            hab = zz.Split(',');
-                            if (hab.Length > 1)
+                            limitText = textBox66.Text;
+                            limitParts = limitText.Split(',');
+                            if (limitParts.Length > 1)
                             {
-                                if (hab[1] == "")
+                                if (limitParts[1] == "")
                                 {
-                                    zz += "0";
+                                    limitText += "0";
                                 }
                             }
                             else
                             {
-                                zz += ",0";
+                                limitText += ",0";
                             }
-                            while (zz.Length != 5)
+                            while (limitText.Length != 5)
                             {
-                                if (zz.Length > 5)
+                                if (limitText.Length > 5)
                                 {
                                     System.Windows.Forms.MessageBox.Show("Yanlış Isı Değeri !", "Isı Nem Takip Sistemi",
                                     System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                     textBox66.Select();
                                     return;
                                 }
-                                if (zz.Substring(0, 1) == "-")
+                                if (limitText.Substring(0, 1) == "-")
                                 {
-                                    zz = zz.Substring(1, zz.Length - 1);
-                                    zz = "-0" + zz;
+                                    limitText = limitText.Substring(1, limitText.Length - 1);
+                                    limitText = "-0" + limitText;
                                 }
                                 else
                                 {
-                                    zz = "0" + zz;
+                                    limitText = "0" + limitText;
                                 }
                             }
 
                             // The high limit follows the low limit, and "FFFF" is appended as the
                             // humidity placeholder.
-                            ds += zz.Replace(",", "") + "FFFF";
+                            ds += limitText.Replace(",", "") + "FFFF";
 
                             // The low limit must be strictly below the high limit, and both must
                             // lie within -40 to 125 ºC. These checks run after formatting, so a
                             // bad value only returns and leaves cell 13 untouched.
-                            if (t00 >= t44)
+                            if (lowLimit >= highLimit)
                             {
                                 System.Windows.Forms.MessageBox.Show("Yanlış Isı Değeri !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -463,14 +463,14 @@ namespace deneme
                                 return;
                             }
 
-                            if (t00 < -40)
+                            if (lowLimit < -40)
                             {
                                 System.Windows.Forms.MessageBox.Show("Isı Değeri -40 ºC Altında Olamaz !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                 textBox67.Select();
                                 return;
                             }
-                            if (t44 < -40)
+                            if (highLimit < -40)
                             {
                                 System.Windows.Forms.MessageBox.Show("Isı Değeri -40 ºC Altında Olamaz !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -478,14 +478,14 @@ namespace deneme
                                 return;
                             }
 
-                            if (t00 > 125)
+                            if (lowLimit > 125)
                             {
                                 System.Windows.Forms.MessageBox.Show("Isı Değeri 125 ºC Üstünde Olamaz !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                 textBox67.Select();
                                 return;
                             }
-                            if (t44 > 125)
+                            if (highLimit > 125)
                             {
                                 System.Windows.Forms.MessageBox.Show("Isı Değeri 125 ºC Üstünde Olamaz !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -500,7 +500,7 @@ namespace deneme
                         {
                             try
                             {
-                                t00 = Convert.ToDouble(textBox65.Text);
+                                lowLimit = Convert.ToDouble(textBox65.Text);
                             }
                             catch
                             {
@@ -510,17 +510,17 @@ namespace deneme
                                 return;
                             }
 
-                            string z3 = Convert.ToString(textBox65.Text);
+                            string lowHum = textBox65.Text;
                             // Only one leading zero is added: "5" becomes "05". A value that is
                             // still not 2 characters, such as "100", is refused below.
-                            if (z3.Length != 2)
+                            if (lowHum.Length != 2)
                             {
-                                z3 = "0" + z3;
+                                lowHum = "0" + lowHum;
                             }
 
                             try
                             {
-                                t44 = Convert.ToDouble(textBox64.Text);
+                                highLimit = Convert.ToDouble(textBox64.Text);
                             }
                             catch
                             {
@@ -530,15 +530,15 @@ namespace deneme
                                 return;
                             }
 
-                            string z4 = Convert.ToString(textBox64.Text);
-                            if (z4.Length != 2)
+                            string highHum = textBox64.Text;
+                            if (highHum.Length != 2)
                             {
-                                z4 = "0" + z4;
+                                highHum = "0" + highHum;
                             }
 
                             // Humidity low must be strictly below high, and each must fit its
                             // 2 characters.
-                            if (t00 >= t44 | z3.Length != 2 | z4.Length != 2)
+                            if (lowLimit >= highLimit | lowHum.Length != 2 | highHum.Length != 2)
                             {
                                 System.Windows.Forms.MessageBox.Show("Yanlış Nem Değeri !", "Isı Nem Takip Sistemi",
                                  System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -548,16 +548,16 @@ namespace deneme
 
                             // "FFFF" can only be the placeholder, since the formatted temperatures
                             // never contain F.
-                            ds = ds.Replace("FFFF", z3 + z4);
+                            ds = ds.Replace("FFFF", lowHum + highHum);
                         }
 
                         // Temperatures allow at most one decimal digit. This check runs even when
                         // the temperature boxes are empty, which then yields a single part and
                         // passes.
-                        string[] hab2 = textBox67.Text.Split(',');
-                        if (hab2.Length > 1)
+                        string[] limitParts2 = textBox67.Text.Split(',');
+                        if (limitParts2.Length > 1)
                         {
-                            if (hab2[1].Length > 1)
+                            if (limitParts2[1].Length > 1)
                             {
                                 System.Windows.Forms.MessageBox.Show("Yanlış Isı Değeri !", "Isı Nem Takip Sistemi",
                                 System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -566,10 +566,10 @@ namespace deneme
                             }
                         }
 
-                        hab2 = textBox66.Text.Split(',');
-                        if (hab2.Length > 1)
+                        limitParts2 = textBox66.Text.Split(',');
+                        if (limitParts2.Length > 1)
                         {
-                            if (hab2[1].Length > 1)
+                            if (limitParts2[1].Length > 1)
                             {
                                 System.Windows.Forms.MessageBox.Show("Yanlış Isı Değeri !", "Isı Nem Takip Sistemi",
                                 System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
@@ -818,22 +818,21 @@ namespace deneme
         {
             Encoding encdng = Encoding.GetEncoding("iso-8859-9");
             string RetStr = null;
-            string text = trk;
-            for (int i = 0; i < text.Length; i++)
+            for (int i = 0; i < trk.Length; i++)
             {
-                char c = text[i];
-                if (c == (char)351) { RetStr += encdng.GetString(new byte[] { 197 }); RetStr += encdng.GetString(new byte[] { 159 }); }
+                char c = trk[i];
+                if (c == 351) { RetStr += encdng.GetString(new byte[] { 197 }); RetStr += encdng.GetString(new byte[] { 159 }); }
                 else if (c == 305) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 177 }); }
-                else if (c == (char)231) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 167 }); }
-                else if (c == (char)246) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 182 }); }
-                else if (c == (char)252) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 188 }); }
-                else if (c == (char)287) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 159 }); }
-                else if (c == (char)304) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 176 }); }
-                else if (c == (char)199) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 135 }); }
-                else if (c == (char)350) { RetStr += encdng.GetString(new byte[] { 197 }); RetStr += encdng.GetString(new byte[] { 158 }); }
-                else if (c == (char)214) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 150 }); }
-                else if (c == (char)220) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 156 }); }
-                else if (c == (char)286) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 158 }); }
+                else if (c == 231) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 167 }); }
+                else if (c == 246) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 182 }); }
+                else if (c == 252) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 188 }); }
+                else if (c == 287) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 159 }); }
+                else if (c == 304) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 176 }); }
+                else if (c == 199) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 135 }); }
+                else if (c == 350) { RetStr += encdng.GetString(new byte[] { 197 }); RetStr += encdng.GetString(new byte[] { 158 }); }
+                else if (c == 214) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 150 }); }
+                else if (c == 220) { RetStr += encdng.GetString(new byte[] { 195 }); RetStr += encdng.GetString(new byte[] { 156 }); }
+                else if (c == 286) { RetStr += encdng.GetString(new byte[] { 196 }); RetStr += encdng.GetString(new byte[] { 158 }); }
                 else RetStr += c.ToString();
             }
             return RetStr;

@@ -710,9 +710,8 @@ namespace deneme
         /// </summary>
         private Color LoadColor(string val)
         {
-            Color ln = Color.Transparent;
-            string str = val;
-            string[] s1 = str.Split('[');
+            Color color = Color.Transparent;
+            string[] s1 = val.Split('[');
             if (s1.Length > 1)
             {
                 s1 = s1[1].Split(']');
@@ -726,11 +725,11 @@ namespace deneme
                     int g = Convert.ToInt16(ff[1]);
                     ff = s1[3].Split('=');
                     int b = Convert.ToInt16(ff[1]);
-                    ln = Color.FromArgb(r, g, b);
+                    color = Color.FromArgb(r, g, b);
                 }
                 else
                 {
-                    ln = Color.FromName(s1[0]);
+                    color = Color.FromName(s1[0]);
                 }
 
             }
@@ -738,9 +737,9 @@ namespace deneme
             {
                 // A name that is not known gives a colour with all components zero, not an
                 // exception.
-                ln = Color.FromName(s1[0]);
+                color = Color.FromName(s1[0]);
             }
-            return ln;
+            return color;
         }
 
         /// <summary>

@@ -142,7 +142,7 @@ namespace deneme
                 int isec = Convert.ToInt32(textBox21.Text.Substring(17, 2), 10);
                 NewDate = new DateTime(iyear, imonth, iday, ihour, imin, isec);
 
-                UTC = Convert.ToString(textBox20.Text);
+                UTC = textBox20.Text;
                 // The offset must be six characters with a leading sign, for example "+03:00".
                 // Only the length and the sign are checked.
                 if (UTC.Length != 6)
@@ -396,7 +396,7 @@ namespace deneme
                 CommandDevice += "g";//index
                 CommandDevice += touni.GetString(new byte[] { 195 }) + touni.GetString(new byte[] { 190 });
 
-                byte[] base64draw = System.Text.Encoding.UTF8.GetBytes(Convert.ToString(textBox25.Text));
+                byte[] base64draw = System.Text.Encoding.UTF8.GetBytes(textBox25.Text);
                 string base64result = Convert.ToBase64String(base64draw);
                 CommandDevice += base64result;
                 CommandDevice += touni.GetString(new byte[] { 195 }) + touni.GetString(new byte[] { 190 });
@@ -438,7 +438,7 @@ namespace deneme
 
                 // This payload uses the Base64 of textBox22 followed by its plain text, in the
                 // same two-field layout as index "g".
-                byte[] base64draw = System.Text.Encoding.UTF8.GetBytes(Convert.ToString(textBox22.Text));
+                byte[] base64draw = System.Text.Encoding.UTF8.GetBytes(textBox22.Text);
                 string base64result = Convert.ToBase64String(base64draw);
                 CommandDevice += base64result;
 
